@@ -1,0 +1,17 @@
+using UnityEngine; 
+/// <summary>
+/// Both Unity callbacks are empty, so attaching this component changes nothing.
+/// </summary>
+public class IPhoneOrientationLock : MonoBehaviour {
+	#region Functions
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	#endregion
+}
