@@ -97,7 +97,7 @@ public class Bottle : MonoBehaviour {
 			loadedLevel = true;
 			// The first level of pack 0 in Story and Puzzle mode plays its intro comic before
 			// gameplay.
-			if (LevelLoader.levelType == LevelType.Story  && LevelLoader.levelPack == 0  && LevelLoader.levelNumber == 0) {
+			if (LevelLoader.levelType == LevelType.Campaign  && LevelLoader.levelPack == 0  && LevelLoader.levelNumber == 0) {
 				ComicControls.SetComicToPlay(ComicControls.comicType.Train, false);
 				Application.LoadLevelAsync("ComicScene");
 			}
@@ -171,7 +171,7 @@ public class Bottle : MonoBehaviour {
 			hideAllRanks();
 			return;
 		}
-		if (mLevelType == LevelType.Story) {
+		if (mLevelType == LevelType.Campaign) {
 			int starRating = LevelTimeHelper.getStarRatingForCampaignLevel(mPackNum, mLevelNum);
 			if (starRating < 3) {
 				hideRank3();

@@ -80,6 +80,14 @@ public class ComicControls : MonoBehaviour {
     /// </summary>
     public static int ComicToPlay = 1;
 
+    /// <summary>
+    /// Comic slots for SetComicToPlay: the story's opening comic and the puzzle comic.
+    /// </summary>
+    public static class comicType {
+        public const int Train = 0;
+        public const int PuzzleComic = 6;
+    }
+
 
 
 

@@ -111,7 +111,7 @@ public class GameplayInputHandler : MonoBehaviour {
 	void displayTutorial()
 	{
 		bool showTutorial = false;
-		if(LevelLoader.levelType == LevelType.Story)
+		if(LevelLoader.levelType == LevelType.Campaign)
 		{
 			if(LevelLoader.levelPack == 0 || LevelLoader.levelPack == 5)
 			{

@@ -282,7 +282,7 @@ public class GameplayMusicManager  : MonoBehaviour {
 				if(shouldPlayLoseJingle == true)
 				{
 					
-					if(LevelLoader.levelType == LevelType.Story || LevelLoader.levelType == LevelType.Puzzle)
+					if(LevelLoader.levelType == LevelType.Campaign || LevelLoader.levelType == LevelType.Puzzle)
 					{
 						StoryLoseJingle.Play();
 					}
@@ -303,7 +303,7 @@ public class GameplayMusicManager  : MonoBehaviour {
 				menuNav = MusicType.Pause;
 				isGameFinished = true;
 				
-				if(LevelLoader.levelType == LevelType.Story || LevelLoader.levelType == LevelType.Puzzle)
+				if(LevelLoader.levelType == LevelType.Campaign || LevelLoader.levelType == LevelType.Puzzle)
 				{
 					StoryLoseJingle.Play();
 				}

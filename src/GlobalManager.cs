@@ -29,6 +29,7 @@ public enum GameplaySceneState
     Menus,
     Win,
     Lose,
+    Reset,
 }
 
 public enum Device

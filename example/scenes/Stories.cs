@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void ComicScene()
+	{
+	}
+
+	static void GalleryScene()
+	{
+	}
+
+	static void CreditsScreen()
+	{
+	}
+
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using Xunit;
+
+public class AchievementTests
+{
+	[Fact]
+	public void AnAchievementEarnedLoggedOutIsKeptAndSentOnceLoggedIn()
+	{
+		Device.Fresh("SplashScreen");
+		AchievementManager.LoadAchievements();
+		AchievementManager.AddNewAchievement(Achievements.Stars25);
+		Assert.Empty(OpenFeintFacade.achievements);
+		Assert.Equal("964132A", PlayerPrefs.GetString("NotLoggedAchievement"));
+
+		AchievementManager.AddNewAchievement(Achievements.Stars25);
+		Assert.Equal("964132A", PlayerPrefs.GetString("NotLoggedAchievement"));
+
+		Device.Relaunch("SplashScreen");
+		OpenFeintFacade.loggedIn = true;
+		AchievementManager.LoadAchievements();
+		Assert.Equal(new[] { 964132 }, OpenFeintFacade.achievements);
+		Assert.Equal("964132A", PlayerPrefs.GetString("Achievement"));
+		Assert.Equal("", PlayerPrefs.GetString("NotLoggedAchievement"));
+
+		AchievementManager.AddNewAchievement(Achievements.Extreme1);
+		Assert.Equal(new[] { 964132, 964332 }, OpenFeintFacade.achievements);
+	}
+}
