@@ -69,7 +69,7 @@ public class CreditsPage : MonoBehaviour {
             if (scrollPlane.transform.position.z > END_POSITION) {
                 if (finishedPack) {
                     finishedPack = false;
-                    Application.LoadLevelAsync("PackSelectScreen");
+                    Application.LoadLevel("PackSelectScreen");
                 }
                 else {
                     Application.LoadLevel("ModeScreen");

@@ -150,14 +150,8 @@ public class StoryTests
 		Device.Wait(0.1f);
 		Assert.Equal("PackSelectScreen", Engine.sceneName);
 		Assert.False(CreditsPage.finishedPack);
-	}
 
-	// Job 24: the end of the credits after a finished pack should go to pack select as skip does.
-	// CreditsPage.cs:72 loads it asynchronously and clears finishedPack; the next frame the plane is still past
-	// its end, so :75 loads ModeScreen over it. See the report.
-	[Fact(Skip = "CreditsPage.cs:72 fault: the next frame's LoadLevel(\"ModeScreen\") at :75 wins")]
-	public void CreditsEndAfterAFinishedPackGoesToPackSelect()
-	{
+		// The end after a finished pack goes there too.
 		Device.Fresh("CreditsScreen");
 		CreditsPage.finishedPack = true;
 		Device.Wait(46);
