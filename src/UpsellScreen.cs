@@ -118,6 +118,11 @@ public class UpsellScreen : MonoBehaviour
         // a response.
         if(!billingManager.AreWaitingForResponse())
         {
+            if ((switchToLevelSelectWhenReady || switchToModeSelectWhenReady) && !billingManager.WasLastResponseSuccess())
+            {
+                showFailed();
+                switchToLevelSelectWhenReady = switchToModeSelectWhenReady = false;
+            }
             if (switchToLevelSelectWhenReady)
             {
                 Application.LoadLevelAsync("PackSelectScreen");
