@@ -47,6 +47,21 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.GetRange(first, behaviours.Count - first)) Call(b, "Awake");
 		}
 
+		// The host's prefab: takes an object tree out of the scene, as an asset is in Unity: its scripts get no Awake,
+		// Start or Update, Find doesn't see it and a load doesn't remove it; Object.Instantiate makes live copies of it.
+		public static GameObject Prefab(GameObject root)
+		{
+			var tree = new List<GameObject>();
+			Collect(root, tree);
+			foreach (GameObject g in tree)
+			{
+				objects.Remove(g);
+				foreach (Component c in g.components)
+					if (c is MonoBehaviour) behaviours.Remove((MonoBehaviour)c);
+			}
+			return root;
+		}
+
 		// Forgets every object, even those kept across loads, and the clock: a fresh device for a test.
 		public static void Reset()
 		{
