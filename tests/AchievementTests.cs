@@ -7,7 +7,7 @@ public class AchievementTests
 	public void AnAchievementEarnedLoggedOutIsKeptAndSentOnceLoggedIn()
 	{
 		Device.Fresh("SplashScreen");
-		AchievementManager.LoadAchievements();
+		Device.Wait(0.1f);
 		AchievementManager.AddNewAchievement(Achievements.Stars25);
 		Assert.Empty(OpenFeintFacade.achievements);
 		Assert.Equal("964132A", PlayerPrefs.GetString("NotLoggedAchievement"));
@@ -17,7 +17,7 @@ public class AchievementTests
 
 		Device.Relaunch("SplashScreen");
 		OpenFeintFacade.loggedIn = true;
-		AchievementManager.LoadAchievements();
+		Device.Wait(0.1f);
 		Assert.Equal(new[] { 964132 }, OpenFeintFacade.achievements);
 		Assert.Equal("964132A", PlayerPrefs.GetString("Achievement"));
 		Assert.Equal("", PlayerPrefs.GetString("NotLoggedAchievement"));
