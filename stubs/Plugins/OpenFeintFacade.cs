@@ -6,8 +6,11 @@ using System.Collections.Generic;
 public class OpenFeintFacade
 {
 	public static bool loggedIn;
-	public static readonly List<int> achievements = new List<int>();
-	public static readonly List<KeyValuePair<string, int>> scores = new List<KeyValuePair<string, int>>();
+	// Made on first use, so a test's reset of the statics (to null) starts them empty again.
+	static List<int> sentAchievements;
+	static List<KeyValuePair<string, int>> sentScores;
+	public static List<int> achievements { get { return sentAchievements ?? (sentAchievements = new List<int>()); } }
+	public static List<KeyValuePair<string, int>> scores { get { return sentScores ?? (sentScores = new List<KeyValuePair<string, int>>()); } }
 
 	public void Init(string name, string key, string secret, string id) { Console.WriteLine("social network: init " + id); }
 

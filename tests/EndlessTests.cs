@@ -1,0 +1,261 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The endless modes, played from their menus. The device's random numbers are seeded so each game runs the same way
+// (and as long) every time; the machine is never turned, so it is overrun within a minute or two of play.
+public class EndlessTests
+{
+	static readonly Vector3 Centre = new Vector3(-20, 0, 45);
+
+	static string Text(string name) { return Engine.Find(name).GetComponent<TextMesh>().text ?? ""; }
+	static bool Shown(string name) { GameObject g = Engine.Find(name); return g != null && g.activeSelf; }
+
+	static List<GameObject> Balls()
+	{
+		return Engine.Objects.Where(g => g.name == "Ball(Clone)" && g.activeSelf).ToList();
+	}
+
+	static float Dist(GameObject ball)
+	{
+		Vector3 p = ball.transform.position;
+		return (float)Math.Sqrt((p.x - Centre.x) * (p.x - Centre.x) + (p.z - Centre.z) * (p.z - Centre.z));
+	}
+
+	// Taps a mode's button on the screen shown, then Embark once the play screen is up.
+	static void Start(string button)
+	{
+		Host.Click(button);
+		Device.Wait(1);
+		Assert.Equal("MainGameplayScene", Engine.sceneName);
+		Host.Click("EmbarkButton");
+	}
+
+	// Plays on, untouched, until the end menu shows; calls watch after each frame. Returns the seconds played.
+	static float PlayToEnd(float maxSeconds, Action watch)
+	{
+		for (int frame = 0; frame < maxSeconds * 60 && !Shown("RestartButton"); frame++)
+		{
+			Engine.Step();
+			if (watch != null) watch();
+		}
+		Assert.Empty(Engine.errors);
+		Assert.True(Shown("RestartButton"), "no end menu after " + maxSeconds + " s");
+		return float.Parse(Text("Seconds").Replace(" seconds", ""));
+	}
+
+	static KeyValuePair<string, int> Sent(string board, int value) { return new KeyValuePair<string, int>(board, value); }
+
+	// Job 9: Extreme.
+	[Fact]
+	public void ExtremeBallsComeFasterAndScoreTheEndKeepsShowsAndSendsTheRecordsAndMinuteAchievements()
+	{
+		Device.Fresh("InfiniteModeScreen");
+		UnityEngine.Random.seed = 5;
+		OpenFeintFacade.loggedIn = true;
+		Device.Wait(0.5f);
+		Start("ExtremeButton");
+
+		// A new ball enters at the screen's left or right edge (2800 units out); note when each one comes.
+		List<float> arrivals = new List<float>();
+		HashSet<GameObject> atEdge = new HashSet<GameObject>();
+		int bestScoreSeen = 0;
+		float played = PlayToEnd(120, delegate
+		{
+			HashSet<GameObject> now = new HashSet<GameObject>(Balls().Where(b => Mathf.Abs(b.transform.position.x) == 2800));
+			if (now.Any(b => !atEdge.Contains(b))) arrivals.Add(Time.timeSinceLevelLoad);
+			atEdge = now;
+			if (Shown("ScoreText") && Text("ScoreText").StartsWith("Score: "))
+				bestScoreSeen = Math.Max(bestScoreSeen, int.Parse(Text("ScoreText").Substring(7)));
+		});
+
+		// They keep coming, each sooner after the last than the one before.
+		Assert.True(arrivals.Count > 20);
+		float firstGap = arrivals[2] - arrivals[1], lastGap = arrivals[arrivals.Count - 1] - arrivals[arrivals.Count - 2];
+		Assert.True(lastGap < firstGap - 0.2f, "gaps " + firstGap + " then " + lastGap);
+		Assert.True(bestScoreSeen > 0);
+
+		// The end: the score (popping points plus a point a second) and both records, kept and sent.
+		Assert.True(played >= 60 && played < 180, "played " + played);
+		int score = int.Parse(Text("StarRating").Substring(7));
+		Assert.Equal("Score: " + score, Text("StarRating"));
+		Assert.True(score >= bestScoreSeen + (int)played);
+		float best = PlayerPrefs.GetFloat("ExtremeTime");
+		Assert.Equal(played, best, 2);
+		Assert.Equal(score, PlayerPrefs.GetInt("ExtremeScore"));
+		Assert.Equal("Best Time: " + best + "\nBest Score: " + score, Text("YourBest"));
+		Assert.False(Shown("ScoreText"));
+		Assert.Equal(new[] { Sent("743957", (int)(best * 100)), Sent("718837", score) }, OpenFeintFacade.scores.Skip(4));
+
+		// Survived a minute but not three: the one-minute achievement only.
+		Assert.Equal(new[] { (int)Achievements.Extreme1 }, OpenFeintFacade.achievements);
+	}
+
+	// Job 10: Cluster.
+	[Fact]
+	public void ClusterGroupsComeInTurningTheEndKeepsAndShowsTheRecordsAndTheBestTimesMinuteAchievements()
+	{
+		Device.Fresh("InfiniteModeScreen");
+		UnityEngine.Random.seed = 2;
+		Device.Wait(0.5f);
+		Start("ClusterButton");
+
+		// A group in flight (two or more balls side by side, well off the machine) turns as it comes in.
+		Dictionary<GameObject, GameObject> partner = new Dictionary<GameObject, GameObject>();
+		Dictionary<GameObject, float> angle = new Dictionary<GameObject, float>();
+		Dictionary<GameObject, float> firstDist = new Dictionary<GameObject, float>();
+		int turningAndComingIn = 0;
+		float played = PlayToEnd(120, delegate
+		{
+			List<GameObject> flying = Balls().Where(b => Dist(b) > 1700).ToList();
+			foreach (GameObject a in flying)
+			{
+				GameObject b = flying.Where(x => x != a).OrderBy(x => (x.transform.position - a.transform.position).magnitude).FirstOrDefault();
+				if (b == null || (b.transform.position - a.transform.position).magnitude > 260) continue;
+				Vector3 d = b.transform.position - a.transform.position;
+				float ang = Mathf.Atan2(d.z, d.x);
+				GameObject was;
+				if (partner.TryGetValue(a, out was) && was == b)
+				{
+					if (Mathf.Abs(ang - angle[a]) > 0.001f && Dist(a) < firstDist[a] - 200) turningAndComingIn++;
+				}
+				else firstDist[a] = Dist(a);
+				partner[a] = b;
+				angle[a] = ang;
+			}
+		});
+		Assert.True(turningAndComingIn > 0);
+
+		int score = int.Parse(Text("StarRating").Substring(7));
+		Assert.Equal(played, PlayerPrefs.GetFloat("ClusterTime"), 2);
+		Assert.Equal(score, PlayerPrefs.GetInt("ClusterScore"));
+		Assert.Equal("Best Time: " + PlayerPrefs.GetFloat("ClusterTime") + "\nBest Score: " + score, Text("YourBest"));
+		Assert.Equal("", PlayerPrefs.GetString("NotLoggedAchievement"));
+
+		// The minute achievements go by the best time kept: a device whose record is four minutes earns the three
+		// and four minute ones when its next game ends, however short (kept until the player logs in).
+		PlayerPrefs.SetFloat("ClusterTime", 240);
+		Device.Relaunch("InfiniteModeScreen");
+		Device.Wait(0.5f);
+		Start("ClusterButton");
+		PlayToEnd(120, null);
+		Assert.Equal((int)Achievements.HotPotato3 + "A" + (int)Achievements.HotPotato4 + "A", PlayerPrefs.GetString("NotLoggedAchievement"));
+		Assert.StartsWith("Best Time: 240\n", Text("YourBest"));
+	}
+
+	// Job 11: Matching (the menu's second mode button).
+	[Fact]
+	public void MatchingEndsWhenABallHitsWithoutPoppingAndKeepsAndShowsTheBestTime()
+	{
+		Device.Fresh("InfiniteModeScreen");
+		UnityEngine.Random.seed = 1;
+		Device.Wait(0.5f);
+		Start("MatchingButton");
+		int machine = Balls().Count(b => Dist(b) < 1550);
+		float played = PlayToEnd(60, null);
+
+		// Ended long before the machine could be overrun: one ball stuck to it, and nothing popped.
+		Assert.True(played < 10, "played " + played);
+		Assert.Equal(machine + 1, Balls().Count(b => Dist(b) < 1550));
+		Assert.Equal(played, PlayerPrefs.GetFloat("RandomModeTime"), 2);
+		Assert.Equal("Best Time: " + PlayerPrefs.GetFloat("RandomModeTime"), Text("StarRating"));
+	}
+
+	// Job 12: Casual (the pack screen's special modes).
+	[Fact]
+	public void CasualRebuildsAnOverrunMachineFromAPresetAndPlayGoesOn()
+	{
+		Device.Fresh("PackSelectScreen");
+		UnityEngine.Random.seed = 4;
+		Device.Wait(0.5f);
+		Host.Click("SpecialModeButton");
+		Device.Wait(0.5f);
+		Start("CasualButton");
+		Assert.Equal(LevelType.Casual, LevelLoader.levelType);
+
+		// The machine: the balls that stand still (it is never turned) within its reach. Rebuilt, it is suddenly a small
+		// machine of a preset's size (7, 11 or 19 balls) where a frame or two before a big one reached far out.
+		Dictionary<GameObject, Vector3> last = new Dictionary<GameObject, Vector3>();
+		List<List<GameObject>> recent = new List<List<GameObject>>();
+		float rebuiltAt = -1;
+		for (int frame = 0; frame < 200 * 60 && rebuiltAt < 0; frame++)
+		{
+			Engine.Step();
+			List<GameObject> balls = Balls();
+			List<GameObject> still = balls.Where(b => last.ContainsKey(b) && last[b].Equals(b.transform.position) && Dist(b) < 1550).ToList();
+			if (new[] { 7, 11, 19 }.Contains(still.Count) && still.Max(b => Dist(b)) < 700
+				&& recent.Any(m => m.Count > 20 && m.Max(b => Dist(b)) > 1000))
+				rebuiltAt = Time.timeSinceLevelLoad;
+			recent.Add(still);
+			if (recent.Count > 3) recent.RemoveAt(0);
+			last = balls.ToDictionary(b => b, b => b.transform.position);
+		}
+		Assert.Empty(Engine.errors);
+		Assert.True(rebuiltAt > 0, "no rebuilt machine");
+
+		// Play goes on: no end menu, the clock runs on and balls keep coming to the new machine.
+		float clock = float.Parse(Text("Seconds").Replace(" seconds", ""));
+		bool newBall = false;
+		for (int frame = 0; frame < 5 * 60; frame++)
+		{
+			Engine.Step();
+			newBall |= Balls().Any(b => Mathf.Abs(b.transform.position.x) == 2800);
+		}
+		Assert.Empty(Engine.errors);
+		Assert.False(Shown("RestartButton"));
+		Assert.Equal(clock + 5, float.Parse(Text("Seconds").Replace(" seconds", "")), 1);
+		Assert.True(newBall);
+	}
+
+	// Job 27: each endless mode keeps its own records, only beaten ones are replaced, and logged in they are sent to
+	// that mode's boards (the stored ones once at launch, the new ones at each game's end).
+	[Fact]
+	public void EachEndlessModeKeepsItsOwnRecordsReplacesOnlyBeatenOnesAndSendsThem()
+	{
+		Device.Fresh("InfiniteModeScreen");
+		PlayerPrefs.SetFloat("ExtremeTime", 1000);
+		PlayerPrefs.SetInt("ExtremeScore", 1);
+		PlayerPrefs.SetFloat("ClusterTime", 1);
+		PlayerPrefs.SetInt("ClusterScore", 100000);
+		PlayerPrefs.SetFloat("RandomModeTime", 1000);
+		UnityEngine.Random.seed = 3;
+		OpenFeintFacade.loggedIn = true;
+		Device.Wait(0.5f);
+
+		Start("ExtremeButton");
+		PlayToEnd(120, null);
+		int extremeScore = PlayerPrefs.GetInt("ExtremeScore");
+		Assert.Equal("Score: " + extremeScore, Text("StarRating"));
+		Assert.True(extremeScore > 1);
+		Assert.Equal(1000, PlayerPrefs.GetFloat("ExtremeTime"));
+		Assert.Equal("Best Time: 1000\nBest Score: " + extremeScore, Text("YourBest"));
+
+		// Back to the endless menu by the end menu's Levels button, then Cluster.
+		Host.Click("LevelSelectButton");
+		Device.Wait(1);
+		Assert.Equal("InfiniteModeScreen", Engine.sceneName);
+		Start("ClusterButton");
+		float clusterTime = PlayToEnd(120, null);
+		Assert.Equal(clusterTime, PlayerPrefs.GetFloat("ClusterTime"), 2);
+		Assert.Equal(100000, PlayerPrefs.GetInt("ClusterScore"));
+		Assert.Equal("Best Time: " + PlayerPrefs.GetFloat("ClusterTime") + "\nBest Score: 100000", Text("YourBest"));
+
+		Host.Click("LevelSelectButton");
+		Device.Wait(1);
+		Start("MatchingButton");
+		PlayToEnd(60, null);
+		Assert.Equal(1000, PlayerPrefs.GetFloat("RandomModeTime"));
+		Assert.Equal("Best Time: 1000", Text("StarRating"));
+
+		// Each mode's records stayed with it.
+		Assert.Equal(1000, PlayerPrefs.GetFloat("ExtremeTime"));
+		Assert.Equal(extremeScore, PlayerPrefs.GetInt("ExtremeScore"));
+		Assert.Equal(new[] {
+			Sent("743967", 100), Sent("743947", 100000), Sent("743957", 100000), Sent("718837", 1),
+			Sent("743957", 100000), Sent("718837", extremeScore),
+			Sent("743967", (int)(PlayerPrefs.GetFloat("ClusterTime") * 100)), Sent("743947", 100000),
+			Sent("844446", 100000) }, OpenFeintFacade.scores);
+	}
+}
