@@ -109,6 +109,7 @@ public class EndlessTests
 		int turningAndComingIn = 0;
 		float played = PlayToEnd(120, delegate
 		{
+			if (turningAndComingIn > 0) return;
 			List<GameObject> flying = Balls().Where(b => Dist(b) > 1700).ToList();
 			foreach (GameObject a in flying)
 			{
