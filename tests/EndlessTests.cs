@@ -77,7 +77,8 @@ public class EndlessTests
 		Assert.True(lastGap < firstGap - 0.2f, "gaps " + firstGap + " then " + lastGap);
 		Assert.True(bestScoreSeen > 0);
 
-		// The end: the score (popping points plus a point a second) and both records, kept and sent.
+		// The end: the score (popping points plus a point a second) and both records, kept and sent (after the four
+		// records sent once at launch).
 		Assert.True(played >= 60 && played < 180, "played " + played);
 		int score = int.Parse(Text("StarRating").Substring(7));
 		Assert.Equal("Score: " + score, Text("StarRating"));
