@@ -121,6 +121,7 @@ public class BallManager : MonoBehaviour {
 		
 		mMainGroupPos = new Vector2(-20,45);
 		mTimePassed = 0;
+		ResetScore();
 		previousColourToSpawn = BallType.None;
 		lastTime = 0;
 		mSpawnRate = 2;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -8,6 +9,9 @@ using Xunit;
 // A phone just switched on: no objects, a cleared device, and the game's statics as at launch.
 public static class Device
 {
+	// The value of each of the game's statics before any test ran.
+	static Dictionary<FieldInfo, object> launch;
+
 	public static void Fresh(string scene)
 	{
 		PlayerPrefs.DeleteAll();
@@ -18,13 +22,15 @@ public static class Device
 	public static void Relaunch(string scene)
 	{
 		Engine.Reset();
-		foreach (Type type in typeof(BallManager).Assembly.GetTypes())
+		if (launch == null)
 		{
-			if (type.ContainsGenericParameters) continue;
-			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+			launch = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(BallManager).Assembly.GetTypes())
+				if (!type.ContainsGenericParameters)
+					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+						if (!f.IsLiteral && !f.IsInitOnly) launch[f] = f.GetValue(null);
 		}
+		foreach (KeyValuePair<FieldInfo, object> pair in launch) pair.Key.SetValue(null, pair.Value);
 		Scenes.RegisterAll();
 		Engine.LoadScene(scene);
 	}

@@ -56,7 +56,10 @@ public class EndlessTests
 		UnityEngine.Random.seed = 5;
 		OpenFeintFacade.loggedIn = true;
 		Device.Wait(0.5f);
+		// Points the title screen's attract game scored before the player left it.
+		BallManager.score = 60;
 		Start("ExtremeButton");
+		Assert.Equal("Score: 0", Text("ScoreText"));
 
 		// A new ball enters at the screen's left or right edge (2800 units out); note when each one comes.
 		List<float> arrivals = new List<float>();
