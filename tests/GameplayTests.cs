@@ -229,6 +229,44 @@ public class GameplayTests
 		Assert.Equal("PackSelectScreen", NextFromPause(LevelType.Puzzle, 0, 23));
 	}
 
+	[Fact]
+	public void ABigComboShowsTheCatWithAPhraseAndTheMultiplierUnlessTurnedOffInTheOptions()
+	{
+		// A player aiming at random balls (the aims seeded): on the 8th ball a piece that broke off the machine,
+		// came back, popped and broke off again comes back a second time and pops, a combo of 3.
+		Device.Fresh("SplashScreen");
+		Assert.Equal(8, Combo(1, 1, 22, 8));
+		Assert.Contains(Text("Exclamation"), new[] { "Nice!", "Great combo!", "Wonderful!", "Super pop!", "Keep it up!", "Amazing!" });
+		Assert.Equal("x3", Text("Multiplier"));
+		Assert.True(Shown("CatPopup"));
+
+		Device.Fresh("SplashScreen");
+		PlayerSettings.SetCatPopup(false);
+		Assert.Equal(0, Combo(1, 1, 22, 8));
+		Assert.Equal("", Text("Exclamation"));
+		Assert.Null(Engine.Find("CatPopup").GetComponent<Animation>().playing);
+	}
+
+	// Plays a story level of pack 1, each ball turned to face a machine ball picked at random; returns the ball
+	// at which the cat popped up, or 0.
+	static int Combo(int level, int seed, int aimSeed, int balls)
+	{
+		Load(LevelType.Campaign, 0, level, seed);
+		Host.Click("Tutorial" + (level + 1));
+		Embark();
+		System.Random aims = new System.Random(aimSeed);
+		for (int i = 1; i <= balls && BallManager.currentState == GameplaySceneState.Gameplay; i++)
+		{
+			Ball ball = Incoming();
+			if (ball == null) break;
+			List<Ball> machine = Machine();
+			Face(ball, machine[aims.Next(machine.Count)]);
+			Landed();
+			if (Text("Multiplier") != "") return i;
+		}
+		return 0;
+	}
+
 	// Helpers: the screen's texts and objects, the balls, and turning the machine.
 
 	static string Text(string name) { return Engine.Find(name).GetComponent<TextMesh>().text; }

@@ -30,9 +30,12 @@ public static partial class Scenes
 		GpTurnButtons tb = GpTurnButtonPair();
 		tb.left.SetActiveRecursively(false);
 		tb.right.SetActiveRecursively(false);
-		// The attract game keeps several balls in flight, so a level ends (cleared or lost) within half a minute.
+		// The attract game keeps five balls in flight, so its level usually ends (lost, seldom cleared) within a
+		// minute, and the title screen starts again with another.
 		BallManager manager = GpPlayField(camera, tb, 6);
 		auto.mainBallGroup = manager;
+		// Nothing shows the cat on the title screen.
+		manager.popup.gameObject.SetActiveRecursively(false);
 		Part<LevelLoader>("LevelLoader").mBallManager = manager;
 
 		Common(MusicType.Splash, 0, 0);
