@@ -37,7 +37,7 @@ public class GameplayTests
 		Host.Click("PlayButton");
 		Assert.Equal("ComicScene", Engine.sceneName);
 		Assert.Equal(1, ComicControls.ComicToPlay);
-		// The comic scene goes on to the game: the first story level, whatever level was chosen before.
+		// After its comics the comic scene opens the game: the first story level.
 		Host.Execute("load MainGameplayScene");
 		Device.Wait(1);
 		Assert.Equal("Story 1-1", Text("ScoreText"));
@@ -247,7 +247,7 @@ public class GameplayTests
 		Assert.Null(Engine.Find("CatPopup").GetComponent<Animation>().playing);
 	}
 
-	// Plays a story level of pack 1, each ball turned to face a machine ball picked at random; returns the ball
+	// Plays a level of the first story pack, each ball turned to face a machine ball picked at random; returns the ball
 	// at which the cat popped up, or 0.
 	static int Combo(int level, int seed, int aimSeed, int balls)
 	{
