@@ -1,0 +1,193 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Turning the machine with each control scheme, and the music and sounds.
+public class ControlTests
+{
+	const float TwoPi = 2 * Mathf.PI;
+
+	// A player's way in: the title screen, the control scheme chosen and saved in Options, then the level the menus
+	// would pick (LevelLoader's statics, as the level select screen sets them).
+	static void StartLevel(string scheme, LevelType type, int pack, int number)
+	{
+		Device.Fresh("SplashScreen");
+		Device.Wait(0.1f);
+		if (scheme != null)
+		{
+			Host.Execute("load OptionsScreen");
+			Device.Wait(0.1f);
+			Host.Click(scheme + "Control");
+			Host.Click("SaveButton");
+		}
+		LevelLoader.levelType = type;
+		LevelLoader.levelPack = pack;
+		LevelLoader.levelNumber = number;
+		Host.Execute("load MainGameplayScene");
+		Device.Wait(0.5f);
+	}
+
+	// Taps EMBARK and waits for the first-ball reel to stop.
+	static void Embark()
+	{
+		Assert.Equal(GameplaySceneState.Embark, BallManager.currentState);
+		Host.Click("EmbarkButton");
+		Device.Wait(2);
+		Assert.Equal(GameplaySceneState.Gameplay, BallManager.currentState);
+	}
+
+	static BallManager Manager { get { return Engine.Find("BallManager").GetComponent<BallManager>(); } }
+	static float Rotation() { return Manager.GetMainGroupRotation(); }
+
+	// The signed difference of two angles in radians, in (-π, π].
+	static float Diff(float a, float b)
+	{
+		float d = (a - b) % TwoPi;
+		if (d > Mathf.PI) d -= TwoPi;
+		if (d <= -Mathf.PI) d += TwoPi;
+		return d;
+	}
+
+	// Runs frames and adds up how far the machine turned (counter-clockwise on screen is positive).
+	static float Turned(float seconds)
+	{
+		float total = 0;
+		for (int i = 0; i < Mathf.RoundToInt(seconds * 60); i++)
+		{
+			float before = Rotation();
+			Engine.Step();
+			total += Diff(Rotation(), before);
+		}
+		Assert.Empty(Engine.errors);
+		return total;
+	}
+
+	// A gear's turn about its axis, in radians, from its world rotation (Euler 270, angle, 0).
+	static float Gear(string name)
+	{
+		Vector3 v = Engine.Find(name).transform.rotation * new Vector3(1, 0, 0);
+		return Mathf.Atan2(-v.z, v.x);
+	}
+
+	static void AssertGearsFollow()
+	{
+		Engine.Step();
+		Assert.Equal(0, Diff(Gear("Gear1"), Rotation()), 3);
+		Assert.Equal(0, Diff(Gear("Gear2"), -Rotation()), 3);
+		Assert.Equal(0, Diff(Gear("Gear4"), 2 * Rotation()), 3);
+	}
+
+	static bool Shown(string name) { GameObject o = Engine.Find(name); return o != null && o.activeSelf; }
+
+	// Holds the pointer down on an object (the first frame is the tap), or lifts it.
+	static void Hold(string name) { Input.mousePosition = Host.ScreenPoint(name); Input.mouseButton = true; Engine.Step(); }
+	static void Lift() { Input.mouseButton = false; Engine.Step(); }
+
+	[Fact]
+	public void MouseStrokeAroundTheCentreTurnsTheMachineAndTheGears()
+	{
+		StartLevel("Mouse", LevelType.Campaign, 0, 0);
+		Assert.True(Shown("Tutorial1"));
+		Assert.False(Shown("EmbarkButton"));
+		Host.Click("Tutorial1");
+		Assert.False(Shown("Tutorial1"));
+		Embark();
+		Assert.False(Shown("LeftTurnButton") || Shown("SliderBar") || Shown("CalibrateButton"));
+
+		// Gear2 is at screen (864, 528); dragging it down to (864, 128) sweeps the pointer clockwise about (480, 320).
+		float before = Rotation();
+		Host.Drag("Gear2", 0, -400);
+		Assert.Equal(Mathf.Atan2(-192, 384) - Mathf.Atan2(208, 384), Diff(Rotation(), before), 3);
+		AssertGearsFollow();
+	}
+
+	[Fact]
+	public void TurnButtonsTurnEachWayAndSpeedUpWhileHeld()
+	{
+		StartLevel("Button", LevelType.Campaign, 0, 2);
+		Embark();
+		Assert.True(Shown("LeftTurnButton") && Shown("RightTurnButton"));
+
+		// 0.1 × sensitivity 0.5 plus 0.01 a frame, growing by 0.01 every quarter second held, up to the machine's
+		// limit of 10 rad/s.
+		Hold("LeftTurnButton");
+		Assert.Equal(0.06f, Turned(1 / 60f), 3);
+		Turned(1.2f);
+		Assert.Equal(0.1f, Turned(1 / 60f), 3);
+		Turned(4);
+		Assert.Equal(10 / 60f, Turned(1 / 60f), 3);
+		Lift();
+		AssertGearsFollow();
+
+		Hold("RightTurnButton");
+		Assert.Equal(-0.06f, Turned(1 / 60f), 3);
+		Lift();
+		AssertGearsFollow();
+
+		// The pause menu hides the buttons; leaving it brings them back.
+		Host.Click("PauseButton");
+		Device.Wait(0.1f);
+		Assert.False(Shown("LeftTurnButton"));
+		Host.Click("PauseButton");
+		Device.Wait(0.1f);
+		Assert.True(Shown("LeftTurnButton"));
+	}
+
+	[Fact]
+	public void ScrollFlickCoastsToAStopAndAStrokeHeldStillDoesNot()
+	{
+		StartLevel("Scroll", LevelType.Campaign, 0, 2);
+		Embark();
+		Assert.True(Shown("SliderBar"));
+
+		// A flick: 200 px down in 10 frames turns 200/640 × (0.5×6+1) = 1.25 rad, plus a first coasting step on
+		// release; the machine then coasts on the same way, slowing to a stop.
+		float before = Rotation();
+		Host.Drag("SliderBar", 0, -200);
+		Assert.InRange(Diff(Rotation(), before), 1.26f, 1.36f);
+		Assert.InRange(Turned(3), 0.1f, 2.5f);
+		Assert.Equal(0, Turned(0.5f), 3);
+
+		// A stroke up turns the other way; held still for a moment before letting go, the machine stays put.
+		Hold("SliderBar");
+		Vector3 start = Input.mousePosition;
+		float stroke = 0;
+		for (int i = 1; i <= 30; i++)
+		{
+			Input.mousePosition = start + new Vector3(0, 200 * i / 30f, 0);
+			stroke += Turned(1 / 60f);
+		}
+		Assert.Equal(0, Turned(0.25f), 3);
+		Lift();
+		Assert.Equal(-1.25f, stroke, 2);
+		Assert.Equal(0, Turned(1), 3);
+	}
+
+	[Fact]
+	public void TiltTurnsTheMachineAndCalibrationSetsLevel()
+	{
+		StartLevel("Tilt", LevelType.Campaign, 0, 2);
+		Assert.True(Shown("CalibrateButton"));
+
+		// 0.4 tilt /4 × (0.5×2 + 0.5) = 0.15 rad a frame, already before embarking.
+		Host.Execute("tilt 0.4");
+		Assert.Equal(0.15f * 30, Turned(0.5f), 2);
+		Host.Click("CalibrateButton");
+		Assert.Equal(0.4f, PlayerPrefs.GetFloat("TiltCalibration"), 3);
+		Assert.Equal(0, Turned(0.5f), 3);
+		Host.Execute("tilt 0.2");
+		Assert.Equal(-0.075f * 30, Turned(0.5f), 2);
+
+		Embark();
+		Assert.False(Shown("CalibrateButton"));
+		Assert.Equal(-0.075f * 30, Turned(0.5f), 2);
+
+		// The calibration is kept for the next level.
+		Device.Relaunch("SplashScreen");
+		LevelLoader.levelNumber = 2;
+		Host.Execute("load MainGameplayScene");
+		Host.Execute("tilt 0.4");
+		Assert.Equal(0, Turned(0.5f), 3);
+	}
+}
