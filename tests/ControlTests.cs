@@ -190,4 +190,154 @@ public class ControlTests
 		Host.Execute("tilt 0.4");
 		Assert.Equal(0, Turned(0.5f), 3);
 	}
+
+	static AudioSource Source(string name) { return Engine.Find(name).GetComponent<AudioSource>(); }
+	static bool Playing(string name) { return Source(name).isPlaying; }
+	static readonly string[] Songs = { "GameMusic1", "GameMusic2", "GameMusic3" };
+	static string Song() { return Songs.FirstOrDefault(Playing); }
+
+	// Runs frames until the scene is the one named.
+	static void WaitFor(string scene)
+	{
+		for (int i = 0; i < 120 && Engine.sceneName != scene; i++) Engine.Step();
+		Assert.Equal(scene, Engine.sceneName);
+		Device.Wait(0.2f);
+	}
+
+	[Fact]
+	public void EachScreenHasItsMusicTheSongPausesWithTheGameAndVolumesFollowTheSettings()
+	{
+		// A new player: the title screen's machine hum, the opening comics, then the first level.
+		Device.Fresh("SplashScreen");
+		Device.Wait(0.5f);
+		Assert.True(Playing("BGSounds"));
+		Assert.Equal(0.5f, Source("GameMusic1").volume);
+		Assert.Equal(0.225f, Source("BGSounds").volume, 3);
+		Host.Click("PlayButton");
+		WaitFor("ComicScene");
+		Assert.True(Playing("ComicMusic"));
+		Assert.False(Playing("BGSounds"));
+		for (int i = 0; i < 3; i++) { Host.Click("SkipButton"); Device.Wait(1); }
+		WaitFor("MainGameplayScene");
+		Assert.False(Playing("ComicMusic"));
+		string song = Song();
+		Assert.NotNull(song);
+		Assert.True(Playing("BGSounds"));
+		Assert.Equal(0.5f, Source(song).volume);
+
+		Host.Click("Tutorial1");
+		Embark();
+		Assert.True(Playing(song));
+		Host.Click("PauseButton");
+		Device.Wait(0.5f);
+		Assert.Null(Song());
+		Assert.False(Playing("BGSounds"));
+		Host.Click("PauseButton");
+		Device.Wait(0.5f);
+		Assert.True(Playing(song));
+		Assert.True(Playing("BGSounds"));
+
+		Host.Click("PauseButton");
+		Host.Click("LevelSelectButton");
+		WaitFor("LevelSelectionScene");
+		Assert.True(Playing("MenuMusic"));
+		Assert.Null(Song());
+		Host.Click("OptionsButton");
+		WaitFor("OptionsScreen");
+		Assert.True(Playing("OptionsMusic"));
+		Assert.False(Playing("MenuMusic"));
+
+		// Louder music and quieter effects, saved in the audio options.
+		Host.Click("AudioButton");
+		WaitFor("AudioOptionsScreen");
+		Host.Drag("MusicVolumeNub", 96, 0);
+		Host.Drag("SFXVolumeNub", -96, 0);
+		Host.Click("SaveButton");
+		WaitFor("OptionsScreen");
+		float music = PlayerPrefs.GetFloat("MusicVolume"), sfx = PlayerPrefs.GetFloat("SFXVolume");
+		Assert.True(music > 0.5f && sfx < 0.5f);
+		foreach (string name in Songs.Concat(new[] { "MenuMusic", "OptionsMusic", "ComicMusic", "PauseMusic", "StoryWinJingle", "StoryLoseJingle", "InfiniteLoseJingle" }))
+			Assert.Equal(music, Source(name).volume);
+		Assert.Equal(music * 0.45f, Source("BGSounds").volume, 3);
+		LevelLoader.levelNumber = 2;
+		Host.Execute("load MainGameplayScene");
+		Device.Wait(0.1f);
+		Assert.Equal(sfx, Source("Pop1").volume);
+		Assert.Equal(sfx, Source("Hit10").volume);
+		Assert.Equal(music, Source(Song()).volume);
+	}
+
+	static Ball[] Balls() { return Engine.Objects.Where(o => o.activeSelf && o.name == "Ball(Clone)").Select(o => o.GetComponent<Ball>()).ToArray(); }
+
+	// Embarks, waits for the ball to fly in, then, with a mouse stroke around the screen centre, turns the machine so the
+	// balls of the given colour (None: the incoming ball's own) face it, or with away, the other way.
+	static void Aim(BallType colour, bool away)
+	{
+		Host.Click("EmbarkButton");
+		Ball incoming = null;
+		for (int i = 0; i < 300 && incoming == null; i++)
+		{
+			Engine.Step();
+			incoming = Balls().FirstOrDefault(b => b.transform.position.magnitude > 1500);
+		}
+		Assert.NotNull(incoming);
+		Vector2 c = Manager.mMainGroupPos;
+		if (colour == BallType.None) colour = incoming.GetColour();
+		Ball[] group = Balls().Where(b => b != incoming && b.AreColoursEqual(colour)).ToArray();
+		Assert.NotEmpty(group);
+		Vector3 target = group.Aggregate(new Vector3(0, 0, 0), (sum, b) => sum + b.transform.position) / group.Length;
+		float turn = Diff(Mathf.Atan2(incoming.transform.position.z - c.y, incoming.transform.position.x - c.x) + (away ? Mathf.PI : 0),
+			Mathf.Atan2(target.z - c.y, target.x - c.x));
+		int steps = (int)Mathf.Ceil(Mathf.Abs(turn) / 0.1f);
+		//Console.WriteLine("AIM incoming " + incoming.transform.position + " target " + target + " turn " + turn + " rot " + Rotation() + " state " + BallManager.currentState);
+		Input.mouseButton = true;
+		for (int i = 0; i <= steps; i++)
+		{
+			Input.mousePosition = new Vector3(480 + 200 * Mathf.Cos(turn * i / steps), 320 + 200 * Mathf.Sin(turn * i / steps), 0);
+			Engine.Step();
+		}
+		Lift();
+		//Console.WriteLine("AIMED rot " + Rotation() + " incoming " + incoming.transform.position);
+	}
+
+	// Runs frames until one of the named sources plays.
+	static bool Hears(string prefix, int count, float seconds)
+	{
+		for (int i = 0; i < seconds * 60; i++)
+		{
+			Engine.Step();
+			for (int n = 1; n <= count; n++)
+				if (Playing(prefix + n)) return true;
+		}
+		return false;
+	}
+
+	static void WaitForState(GameplaySceneState state, float seconds)
+	{
+		for (int i = 0; i < seconds * 60 && BallManager.currentState != state; i++) Engine.Step();
+		Assert.Equal(state, BallManager.currentState);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void PopsHitsBombsAndChainsSound()
+	{
+		// Story 1-3: the machine's balls of the incoming ball's colour turned away, it only knocks.
+		StartLevel(null, LevelType.Campaign, 0, 2);
+		Aim(BallType.None, true);
+		Assert.True(Hears("Hit", 10, 4));
+
+		// Puzzle 1-1: a red ball, turned towards the red pair beside the centre, pops with it.
+		StartLevel(null, LevelType.Puzzle, 0, 0);
+		Aim(BallType.Red, false);
+		Assert.True(Hears("Pop", 4, 4));
+
+		// Puzzle 1-7: a purple ball for a bomb; puzzle 1-6: a yellow ball for a chain ball.
+		StartLevel(null, LevelType.Puzzle, 0, 6);
+		Aim(BallType.Bomb, false);
+		Assert.True(Hears("Bomb", 3, 4));
+		StartLevel(null, LevelType.Puzzle, 0, 5);
+		Aim(BallType.ChainReaction, false);
+		Assert.True(Hears("Chain", 3, 4));
+	}
 }
