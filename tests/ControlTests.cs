@@ -340,4 +340,34 @@ public class ControlTests
 		Aim(BallType.ChainReaction, false);
 		Assert.True(Hears("Chain", 3, 4));
 	}
+
+	[Fact]
+	public void WinAndLoseJinglesPlayOverTheEndMenuThenThePauseMusic()
+	{
+		// A cleared puzzle: the win jingle, then the pause music; restarting brings a song back.
+		StartLevel(null, LevelType.Puzzle, 0, 0);
+		Aim(BallType.Red, false);
+		WaitForState(GameplaySceneState.Paused, 5);
+		Assert.True(Shown("NextLevelButton"));
+		Assert.True(Playing("StoryWinJingle"));
+		Assert.Null(Song());
+		Device.Wait(3.1f);
+		Assert.False(Playing("StoryWinJingle"));
+		Assert.True(Playing("PauseMusic"));
+		Host.Click("RestartButton");
+		Device.Wait(0.5f);
+		Assert.Equal(GameplaySceneState.Embark, BallManager.currentState);
+		Assert.False(Playing("PauseMusic"));
+		Assert.NotNull(Song());
+
+		// A lost endless game: its own jingle, then the pause music.
+		StartLevel(null, LevelType.Extreme, 0, 0);
+		Host.Click("EmbarkButton");
+		WaitForState(GameplaySceneState.Paused, 600);
+		Assert.True(Shown("RestartButton"));
+		Assert.True(Playing("InfiniteLoseJingle"));
+		Assert.Null(Song());
+		Device.Wait(3.1f);
+		Assert.True(Playing("PauseMusic"));
+	}
 }
