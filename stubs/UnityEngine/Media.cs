@@ -14,12 +14,14 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
-		bool playing;
+		bool playing, paused;
 		float startedAt, playedBefore;
 
+		// A paused source resumes where it was paused; any other starts its clip over.
 		public void Play()
 		{
-			if (!isPlaying) playedBefore = 0;
+			if (!paused) playedBefore = 0;
+			paused = false;
 			playing = true;
 			startedAt = Time.time;
 		}
@@ -29,9 +31,10 @@ namespace UnityEngine
 			if (!isPlaying) return;
 			playedBefore += Time.time - startedAt;
 			playing = false;
+			paused = true;
 		}
 
-		public void Stop() { playing = false; playedBefore = 0; }
+		public void Stop() { playing = false; paused = false; playedBefore = 0; }
 
 		// A source that doesn't loop ends by itself once its clip's length has passed.
 		public bool isPlaying
