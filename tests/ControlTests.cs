@@ -289,7 +289,6 @@ public class ControlTests
 		float turn = Diff(Mathf.Atan2(incoming.transform.position.z - c.y, incoming.transform.position.x - c.x) + (away ? Mathf.PI : 0),
 			Mathf.Atan2(target.z - c.y, target.x - c.x));
 		int steps = (int)Mathf.Ceil(Mathf.Abs(turn) / 0.1f);
-		//Console.WriteLine("AIM incoming " + incoming.transform.position + " target " + target + " turn " + turn + " rot " + Rotation() + " state " + BallManager.currentState);
 		Input.mouseButton = true;
 		for (int i = 0; i <= steps; i++)
 		{
@@ -297,7 +296,6 @@ public class ControlTests
 			Engine.Step();
 		}
 		Lift();
-		//Console.WriteLine("AIMED rot " + Rotation() + " incoming " + incoming.transform.position);
 	}
 
 	// Runs frames until one of the named sources plays.
