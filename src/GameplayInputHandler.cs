@@ -342,7 +342,6 @@ public class GameplayInputHandler : MonoBehaviour {
 					}
 					
 					ballManager.RotateMainGroup(-rotationAmount);
-					backgroundGears.setRotation( ballManager.GetMainGroupRotation() );
 					
 				}
 			}
@@ -484,6 +483,7 @@ public class GameplayInputHandler : MonoBehaviour {
 				}
 			}
 		}
+		backgroundGears.setRotation( ballManager.GetMainGroupRotation() );
 	}
 	
 	/// <summary>

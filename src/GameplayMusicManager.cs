@@ -325,7 +325,7 @@ public class GameplayMusicManager  : MonoBehaviour {
 		
 		else if(menuNav == MusicType.Pause)
 		{
-			if(BallManager.currentState != GameplaySceneState.Paused)
+			if(BallManager.currentState == GameplaySceneState.Gameplay)
 			{
 				menuNav = MusicType.InGame;
 				GameMusic[musicToPlay].Play();

@@ -148,6 +148,7 @@ public class ControlTests
 		Assert.InRange(Diff(Rotation(), before), 1.26f, 1.36f);
 		Assert.InRange(Turned(3), 0.1f, 2.5f);
 		Assert.Equal(0, Turned(0.5f), 3);
+		AssertGearsFollow();
 
 		// A stroke up turns the other way; held still for a moment before letting go, the machine stays put.
 		Hold("SliderBar");
@@ -176,6 +177,7 @@ public class ControlTests
 		Host.Click("CalibrateButton");
 		Assert.Equal(0.4f, PlayerPrefs.GetFloat("TiltCalibration"), 3);
 		Assert.Equal(0, Turned(0.5f), 3);
+		AssertGearsFollow();
 		Host.Execute("tilt 0.2");
 		Assert.Equal(-0.075f * 30, Turned(0.5f), 2);
 
@@ -345,6 +347,13 @@ public class ControlTests
 		// A cleared puzzle: the win jingle, then the pause music; restarting brings a song back.
 		StartLevel(null, LevelType.Puzzle, 0, 0);
 		Aim(BallType.Red, false);
+		// The jingle plays through the last moments of play, with no song over it.
+		WaitForState(GameplaySceneState.Win, 5);
+		for (int i = 0; i < 10; i++)
+		{
+			Engine.Step();
+			Assert.Null(Song());
+		}
 		WaitForState(GameplaySceneState.Paused, 5);
 		Assert.True(Shown("NextLevelButton"));
 		Assert.True(Playing("StoryWinJingle"));
