@@ -6,8 +6,8 @@ public class AchievementTests
 	[Fact]
 	public void AnAchievementEarnedLoggedOutIsKeptAndSentOnceLoggedIn()
 	{
-		Device.Fresh("SplashScreen");
-		Device.Wait(0.1f);
+		Phone.Fresh("SplashScreen");
+		Phone.Wait(0.1f);
 		AchievementManager.AddNewAchievement(Achievements.Stars25);
 		Assert.Empty(OpenFeintFacade.achievements);
 		Assert.Equal("964132A", PlayerPrefs.GetString("NotLoggedAchievement"));
@@ -15,9 +15,9 @@ public class AchievementTests
 		AchievementManager.AddNewAchievement(Achievements.Stars25);
 		Assert.Equal("964132A", PlayerPrefs.GetString("NotLoggedAchievement"));
 
-		Device.Relaunch("SplashScreen");
+		Phone.Relaunch("SplashScreen");
 		OpenFeintFacade.loggedIn = true;
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal(new[] { 964132 }, OpenFeintFacade.achievements);
 		Assert.Equal("964132A", PlayerPrefs.GetString("Achievement"));
 		Assert.Equal("", PlayerPrefs.GetString("NotLoggedAchievement"));

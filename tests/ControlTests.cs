@@ -12,12 +12,12 @@ public class ControlTests
 	// would pick (LevelLoader's statics, as the level select screen sets them).
 	static void StartLevel(string scheme, LevelType type, int pack, int number)
 	{
-		Device.Fresh("SplashScreen");
-		Device.Wait(0.1f);
+		Phone.Fresh("SplashScreen");
+		Phone.Wait(0.1f);
 		if (scheme != null)
 		{
 			Host.Execute("load OptionsScreen");
-			Device.Wait(0.1f);
+			Phone.Wait(0.1f);
 			Host.Click(scheme + "Control");
 			Host.Click("SaveButton");
 		}
@@ -25,7 +25,7 @@ public class ControlTests
 		LevelLoader.levelPack = pack;
 		LevelLoader.levelNumber = number;
 		Host.Execute("load MainGameplayScene");
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 	}
 
 	// Taps EMBARK and waits for the first-ball reel to stop.
@@ -33,7 +33,7 @@ public class ControlTests
 	{
 		Assert.Equal(GameplaySceneState.Embark, BallManager.currentState);
 		Host.Click("EmbarkButton");
-		Device.Wait(2);
+		Phone.Wait(2);
 		Assert.Equal(GameplaySceneState.Gameplay, BallManager.currentState);
 	}
 
@@ -127,10 +127,10 @@ public class ControlTests
 
 		// The pause menu hides the buttons; leaving it brings them back.
 		Host.Click("PauseButton");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.False(Shown("LeftTurnButton"));
 		Host.Click("PauseButton");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.True(Shown("LeftTurnButton"));
 	}
 
@@ -186,7 +186,7 @@ public class ControlTests
 		Assert.Equal(-0.075f * 30, Turned(0.5f), 2);
 
 		// The calibration is kept for the next level.
-		Device.Relaunch("SplashScreen");
+		Phone.Relaunch("SplashScreen");
 		LevelLoader.levelNumber = 2;
 		Host.Execute("load MainGameplayScene");
 		Host.Execute("tilt 0.4");
@@ -203,15 +203,15 @@ public class ControlTests
 	{
 		for (int i = 0; i < 120 && Engine.sceneName != scene; i++) Engine.Step();
 		Assert.Equal(scene, Engine.sceneName);
-		Device.Wait(0.2f);
+		Phone.Wait(0.2f);
 	}
 
 	[Fact]
 	public void EachScreenHasItsMusicTheSongPausesWithTheGameAndVolumesFollowTheSettings()
 	{
 		// A new player: the title screen's machine hum, the opening comics, then the first level.
-		Device.Fresh("SplashScreen");
-		Device.Wait(0.5f);
+		Phone.Fresh("SplashScreen");
+		Phone.Wait(0.5f);
 		Assert.True(Playing("BGSounds"));
 		Assert.Equal(0.5f, Source("GameMusic1").volume);
 		Assert.Equal(0.225f, Source("BGSounds").volume, 3);
@@ -219,7 +219,7 @@ public class ControlTests
 		WaitFor("ComicScene");
 		Assert.True(Playing("ComicMusic"));
 		Assert.False(Playing("BGSounds"));
-		for (int i = 0; i < 3; i++) { Host.Click("SkipButton"); Device.Wait(1); }
+		for (int i = 0; i < 3; i++) { Host.Click("SkipButton"); Phone.Wait(1); }
 		WaitFor("MainGameplayScene");
 		Assert.False(Playing("ComicMusic"));
 		string song = Song();
@@ -231,11 +231,11 @@ public class ControlTests
 		Embark();
 		Assert.True(Playing(song));
 		Host.Click("PauseButton");
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		Assert.Null(Song());
 		Assert.False(Playing("BGSounds"));
 		Host.Click("PauseButton");
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		Assert.True(Playing(song));
 		Assert.True(Playing("BGSounds"));
 
@@ -263,7 +263,7 @@ public class ControlTests
 		Assert.Equal(music * 0.45f, Source("BGSounds").volume, 3);
 		LevelLoader.levelNumber = 2;
 		Host.Execute("load MainGameplayScene");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal(sfx, Source("Pop1").volume);
 		Assert.Equal(sfx, Source("Hit10").volume);
 		Assert.Equal(music, Source(Song()).volume);
@@ -358,11 +358,11 @@ public class ControlTests
 		Assert.True(Shown("NextLevelButton"));
 		Assert.True(Playing("StoryWinJingle"));
 		Assert.Null(Song());
-		Device.Wait(3.1f);
+		Phone.Wait(3.1f);
 		Assert.False(Playing("StoryWinJingle"));
 		Assert.True(Playing("PauseMusic"));
 		Host.Click("RestartButton");
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		Assert.Equal(GameplaySceneState.Embark, BallManager.currentState);
 		Assert.False(Playing("PauseMusic"));
 		Assert.NotNull(Song());
@@ -374,7 +374,7 @@ public class ControlTests
 		Assert.True(Shown("RestartButton"));
 		Assert.True(Playing("InfiniteLoseJingle"));
 		Assert.Null(Song());
-		Device.Wait(3.1f);
+		Phone.Wait(3.1f);
 		Assert.True(Playing("PauseMusic"));
 	}
 }

@@ -28,7 +28,7 @@ public class EndlessTests
 	static void Start(string button)
 	{
 		Host.Click(button);
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.Equal("MainGameplayScene", Engine.sceneName);
 		Host.Click("EmbarkButton");
 	}
@@ -52,10 +52,10 @@ public class EndlessTests
 	[Fact]
 	public void ExtremeBallsComeFasterAndScoreTheEndKeepsShowsAndSendsTheRecordsAndMinuteAchievements()
 	{
-		Device.Fresh("InfiniteModeScreen");
+		Phone.Fresh("InfiniteModeScreen");
 		UnityEngine.Random.seed = 5;
 		OpenFeintFacade.loggedIn = true;
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		// Points the title screen's attract game scored before the player left it.
 		BallManager.score = 60;
 		Start("ExtremeButton");
@@ -101,9 +101,9 @@ public class EndlessTests
 	[Fact]
 	public void ClusterGroupsComeInTurningTheEndKeepsAndShowsTheRecordsAndTheBestTimesMinuteAchievements()
 	{
-		Device.Fresh("InfiniteModeScreen");
+		Phone.Fresh("InfiniteModeScreen");
 		UnityEngine.Random.seed = 2;
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		Start("ClusterButton");
 
 		// A group in flight (two or more balls side by side, well off the machine) turns as it comes in.
@@ -142,8 +142,8 @@ public class EndlessTests
 		// The minute achievements go by the best time kept: a device whose record is four minutes earns the three
 		// and four minute ones when its next game ends, however short (kept until the player logs in).
 		PlayerPrefs.SetFloat("ClusterTime", 240);
-		Device.Relaunch("InfiniteModeScreen");
-		Device.Wait(0.5f);
+		Phone.Relaunch("InfiniteModeScreen");
+		Phone.Wait(0.5f);
 		Start("ClusterButton");
 		PlayToEnd(120, null);
 		Assert.Equal((int)Achievements.HotPotato3 + "A" + (int)Achievements.HotPotato4 + "A", PlayerPrefs.GetString("NotLoggedAchievement"));
@@ -154,9 +154,9 @@ public class EndlessTests
 	[Fact]
 	public void MatchingEndsWhenABallHitsWithoutPoppingAndKeepsAndShowsTheBestTime()
 	{
-		Device.Fresh("InfiniteModeScreen");
+		Phone.Fresh("InfiniteModeScreen");
 		UnityEngine.Random.seed = 1;
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		Start("MatchingButton");
 		int machine = Balls().Count(b => Dist(b) < 1550);
 		float played = PlayToEnd(60, null);
@@ -172,11 +172,11 @@ public class EndlessTests
 	[Fact]
 	public void CasualRebuildsAnOverrunMachineFromAPresetAndPlayGoesOn()
 	{
-		Device.Fresh("PackSelectScreen");
+		Phone.Fresh("PackSelectScreen");
 		UnityEngine.Random.seed = 4;
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		Host.Click("SpecialModeButton");
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		Start("CasualButton");
 		Assert.Equal(LevelType.Casual, LevelLoader.levelType);
 
@@ -219,7 +219,7 @@ public class EndlessTests
 	[Fact]
 	public void EachEndlessModeKeepsItsOwnRecordsReplacesOnlyBeatenOnesAndSendsThem()
 	{
-		Device.Fresh("InfiniteModeScreen");
+		Phone.Fresh("InfiniteModeScreen");
 		PlayerPrefs.SetFloat("ExtremeTime", 1000);
 		PlayerPrefs.SetInt("ExtremeScore", 1);
 		PlayerPrefs.SetFloat("ClusterTime", 1);
@@ -227,7 +227,7 @@ public class EndlessTests
 		PlayerPrefs.SetFloat("RandomModeTime", 1000);
 		UnityEngine.Random.seed = 3;
 		OpenFeintFacade.loggedIn = true;
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 
 		Start("ExtremeButton");
 		PlayToEnd(120, null);
@@ -239,7 +239,7 @@ public class EndlessTests
 
 		// Back to the endless menu by the end menu's Levels button, then Cluster.
 		Host.Click("LevelSelectButton");
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.Equal("InfiniteModeScreen", Engine.sceneName);
 		Start("ClusterButton");
 		float clusterTime = PlayToEnd(120, null);
@@ -248,7 +248,7 @@ public class EndlessTests
 		Assert.Equal("Best Time: " + PlayerPrefs.GetFloat("ClusterTime") + "\nBest Score: 100000", Text("YourBest"));
 
 		Host.Click("LevelSelectButton");
-		Device.Wait(1);
+		Phone.Wait(1);
 		Start("MatchingButton");
 		PlayToEnd(60, null);
 		Assert.Equal(1000, PlayerPrefs.GetFloat("RandomModeTime"));

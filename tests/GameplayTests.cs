@@ -12,16 +12,16 @@ public class GameplayTests
 	[Fact]
 	public void TheTitleScreenPlaysAStoryLevelByItselfAndStartsAgainWhenItEnds()
 	{
-		Device.Fresh("SplashScreen");
+		Phone.Fresh("SplashScreen");
 		UnityEngine.Random.seed = 14;
 		GameObject game = Engine.Find("BallManager");
-		Device.Wait(3);
+		Phone.Wait(3);
 		Assert.Equal(LevelType.Splash, LevelLoader.levelType);
 		Assert.InRange(LevelLoader.levelPack, 0, 5);
 		Assert.NotNull(Incoming());
 		Assert.Equal("3.00 seconds", Text("Seconds"));
 
-		for (int i = 0; i < 60 && Engine.Find("BallManager") == game; i++) Device.Wait(1);
+		for (int i = 0; i < 60 && Engine.Find("BallManager") == game; i++) Phone.Wait(1);
 		Assert.Equal("SplashScreen", Engine.sceneName);
 		Assert.NotEqual(game, Engine.Find("BallManager"));
 		Assert.Equal(GameplaySceneState.Splash, BallManager.currentState);
@@ -32,14 +32,14 @@ public class GameplayTests
 	[Fact]
 	public void ThePlayButtonOpensTheOpeningComicThenLevelSelectThenTheModeScreen()
 	{
-		Device.Fresh("SplashScreen");
-		Device.Wait(1);
+		Phone.Fresh("SplashScreen");
+		Phone.Wait(1);
 		Host.Click("PlayButton");
 		Assert.Equal("ComicScene", Engine.sceneName);
 		Assert.Equal(1, ComicControls.ComicToPlay);
 		// After its comics the comic scene opens the game: the first story level.
 		Host.Execute("load MainGameplayScene");
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.Equal("Story 1-1", Text("ScoreText"));
 
 		PlayerPrefs.SetInt("Campaign0LastLevel", 2);
@@ -51,7 +51,7 @@ public class GameplayTests
 	[Fact]
 	public void AStoryLevelIsPlayedToAWinThatUnlocksTheNextAndKeepsTheBestTime()
 	{
-		Device.Fresh("SplashScreen");
+		Phone.Fresh("SplashScreen");
 		for (int level = 1; level <= 8; level++) PlayerPrefs.SetFloat("levelTime" + level + "-0", 1f);
 		PlayerPrefs.SetFloat("levelTime0-0", 5f);
 		Load(LevelType.Campaign, 0, 0, 1);
@@ -62,7 +62,7 @@ public class GameplayTests
 		Assert.False(Shown("Tutorial1"));
 		Assert.True(Shown("EmbarkButton"));
 		Host.Click("EmbarkButton");
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		Assert.False(Shown("Spinner"));
 		Assert.True(Shown("PauseButton"));
 
@@ -70,12 +70,12 @@ public class GameplayTests
 		Ball ball = Incoming();
 		Assert.Equal(BallType.Red, ball.GetColour());
 		Face(ball, Outermost(BallType.Red));
-		Device.Wait(4);
+		Phone.Wait(4);
 		Assert.DoesNotContain(Machine(), b => b.GetColour() == BallType.Red);
 		Assert.Equal(GameplaySceneState.Gameplay, BallManager.currentState);
 		ball = Incoming();
 		Face(ball, Outermost(ball.GetColour()));
-		Device.Wait(4);
+		Phone.Wait(4);
 
 		Assert.Equal(GameplaySceneState.Paused, BallManager.currentState);
 		Assert.Equal(1, PlayerPrefs.GetInt("Campaign0LastLevel"));
@@ -91,7 +91,7 @@ public class GameplayTests
 	[Fact]
 	public void ADoubleLosesOneHalfAndAMachinePushedPastItsLimitIsLostWithTheAngryCat()
 	{
-		Device.Fresh("SplashScreen");
+		Phone.Fresh("SplashScreen");
 		// Around the centre: a double and a single ball of each of three colours, paired.
 		Load(LevelType.Campaign, 0, 2, 1);
 		Embark();
@@ -108,7 +108,7 @@ public class GameplayTests
 			if (ball != null) Face(ball, Machine().OrderBy(b => -Distance(b)).First());
 			Landed();
 		}
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.Equal(GameplaySceneState.Paused, BallManager.currentState);
 		Assert.True(Shown("RestartButton"));
 		Assert.True(Shown("LevelSelectButton"));
@@ -121,7 +121,7 @@ public class GameplayTests
 	[Fact]
 	public void ABombAChainBallAWildCardAndAnIndestructibleBallDoWhatTheyShould()
 	{
-		Device.Fresh("SplashScreen");
+		Phone.Fresh("SplashScreen");
 		// A ring around the centre with a bomb in it: the bomb takes the whole ring.
 		PlayPuzzle(6, BallType.Bomb);
 		Assert.DoesNotContain(Machine(), b => b.GetColour() != BallType.Black);
@@ -147,7 +147,7 @@ public class GameplayTests
 	[Fact]
 	public void APuzzleLevelPlaysOnlyItsOwnBallIsReplayedWhenMissedAndUnlocksTheNextWhenCleared()
 	{
-		Device.Fresh("SplashScreen");
+		Phone.Fresh("SplashScreen");
 		PlayerPrefs.SetInt("Puzzle0LastLevel", 14);
 		// Two reds by the centre, and one red to play.
 		Load(LevelType.Puzzle, 0, 14, 1);
@@ -158,7 +158,7 @@ public class GameplayTests
 		GameObject game = Engine.Find("BallManager");
 		Face(ball, Outermost(BallType.Red), Mathf.PI);
 		Landed();
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal("MainGameplayScene", Engine.sceneName);
 		Assert.NotEqual(game, Engine.Find("BallManager"));
 		Assert.Equal(GameplaySceneState.Embark, BallManager.currentState);
@@ -169,7 +169,7 @@ public class GameplayTests
 		Assert.Equal(BallType.Red, ball.GetColour());
 		Face(ball, Outermost(BallType.Red));
 		Landed();
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.Equal(GameplaySceneState.Paused, BallManager.currentState);
 		Assert.Equal(15, PlayerPrefs.GetInt("Puzzle0LastLevel"));
 		Assert.Equal("", Text("YourBest"));
@@ -180,7 +180,7 @@ public class GameplayTests
 	[Fact]
 	public void ThePauseMenuPausesResumesRestartsAndGoesOn()
 	{
-		Device.Fresh("SplashScreen");
+		Phone.Fresh("SplashScreen");
 		Load(LevelType.Campaign, 0, 2, 1);
 		Embark();
 		Host.Click("PauseButton");
@@ -189,7 +189,7 @@ public class GameplayTests
 		Assert.False(Shown("NextLevelButton"));
 		Assert.False(Shown("ScoreText"));
 		string time = Text("Seconds");
-		Device.Wait(2);
+		Phone.Wait(2);
 		Assert.Equal(time, Text("Seconds"));
 		Host.Click("PauseButton");
 		Assert.Equal(GameplaySceneState.Gameplay, BallManager.currentState);
@@ -199,7 +199,7 @@ public class GameplayTests
 		GameObject game = Engine.Find("BallManager");
 		Host.Click("PauseButton");
 		Host.Click("RestartButton");
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		Assert.NotEqual(game, Engine.Find("BallManager"));
 		Assert.Equal("Story 1-3", Text("ScoreText"));
 		Embark();
@@ -215,7 +215,7 @@ public class GameplayTests
 
 		PlayerPrefs.SetInt("Campaign0LastLevel", 3);
 		Assert.Equal("MainGameplayScene", NextFromPause(LevelType.Campaign, 0, 2));
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal("Story 1-4", Text("ScoreText"));
 		// After a pack's last level: pack 2 of the story ends with comic 4, the last story pack with the credits,
 		// a puzzle pack with the pack select.
@@ -234,13 +234,13 @@ public class GameplayTests
 	{
 		// A player aiming at random balls (the aims seeded): on the 8th ball a piece that broke off the machine,
 		// came back, popped and broke off again comes back a second time and pops, a combo of 3.
-		Device.Fresh("SplashScreen");
+		Phone.Fresh("SplashScreen");
 		Assert.Equal(8, Combo(1, 1, 22, 8));
 		Assert.Contains(Text("Exclamation"), new[] { "Nice!", "Great combo!", "Wonderful!", "Super pop!", "Keep it up!", "Amazing!" });
 		Assert.Equal("x3", Text("Multiplier"));
 		Assert.True(Shown("CatPopup"));
 
-		Device.Fresh("SplashScreen");
+		Phone.Fresh("SplashScreen");
 		PlayerSettings.SetCatPopup(false);
 		Assert.Equal(0, Combo(1, 1, 22, 8));
 		Assert.Equal("", Text("Exclamation"));
@@ -278,8 +278,8 @@ public class GameplayTests
 
 	static string PlayFromTitle()
 	{
-		Device.Relaunch("SplashScreen");
-		Device.Wait(1);
+		Phone.Relaunch("SplashScreen");
+		Phone.Wait(1);
 		Host.Click("PlayButton");
 		return Engine.sceneName;
 	}
@@ -292,7 +292,7 @@ public class GameplayTests
 		LevelLoader.levelNumber = level;
 		UnityEngine.Random.seed = seed;
 		Host.Execute("load MainGameplayScene");
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 	}
 
 	static string NextFromPause(LevelType type, int pack, int level)
@@ -312,22 +312,22 @@ public class GameplayTests
 		Embark();
 		Face(Incoming(), Machine().First(b => b.GetColour() == target));
 		Landed();
-		Device.Wait(1);
+		Phone.Wait(1);
 	}
 
 	// Waits until the ball flying in has landed: the next one comes (at most one flies at a time), or play ends.
 	static void Landed()
 	{
 		GameObject game = Engine.Find("BallManager");
-		for (int i = 0; i < 600 && Balls().Any(b => Distance(b) > 1700); i++) Device.Wait(1 / 60f);
+		for (int i = 0; i < 600 && Balls().Any(b => Distance(b) > 1700); i++) Phone.Wait(1 / 60f);
 		for (int i = 0; i < 600 && !Balls().Any(b => Distance(b) > 1700) && Engine.Find("BallManager") == game
-			&& BallManager.currentState == GameplaySceneState.Gameplay; i++) Device.Wait(1 / 60f);
+			&& BallManager.currentState == GameplaySceneState.Gameplay; i++) Phone.Wait(1 / 60f);
 	}
 
 	static void Embark()
 	{
 		Host.Click("EmbarkButton");
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 	}
 
 	static float Distance(Ball b)
@@ -351,7 +351,7 @@ public class GameplayTests
 		{
 			Ball far = Balls().Where(b => Distance(b) > 1700).OrderBy(b => -Distance(b)).FirstOrDefault();
 			if (far != null) return far;
-			Device.Wait(1 / 60f);
+			Phone.Wait(1 / 60f);
 		}
 		return null;
 	}

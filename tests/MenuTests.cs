@@ -16,14 +16,14 @@ public class MenuTests
 	static string Tap(string button)
 	{
 		Host.Click(button);
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		return Engine.sceneName;
 	}
 
 	static string Open(string scene, string button)
 	{
 		Engine.LoadScene(scene);
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		return Tap(button);
 	}
 
@@ -50,7 +50,7 @@ public class MenuTests
 	[Fact]
 	public void ModeScreenButtonsOpenTheirScreens()
 	{
-		Device.Fresh("ModeScreen");
+		Phone.Fresh("ModeScreen");
 		Assert.Equal("PackSelectScreen", Open("ModeScreen", "StoryButton"));
 		Assert.Equal("Story", Shown("TitleBar"));
 		Assert.Equal(LevelType.Campaign, LevelLoader.levelType);
@@ -59,13 +59,13 @@ public class MenuTests
 		Assert.Equal(LevelType.Puzzle, LevelLoader.levelType);
 
 		Engine.LoadScene("ModeScreen");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.True(Active("InfiniteLock"));
 		Assert.Equal("UpsellScreen", Tap("InfiniteButton"));
 		Assert.Equal(GameModes.Infinite, UpsellScreen.mModeToBuy);
 		LevelUnlockHelper.UnlockInfiniteLevels();
 		Engine.LoadScene("ModeScreen");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.False(Active("InfiniteLock"));
 		Assert.Equal("InfiniteModeScreen", Tap("InfiniteButton"));
 
@@ -78,9 +78,9 @@ public class MenuTests
 	[Fact]
 	public void PackScreenOpensBoughtDrawersAndStampsFinishedPacks()
 	{
-		Device.Fresh("ModeScreen");
+		Phone.Fresh("ModeScreen");
 		Assert.Equal("PackSelectScreen", Open("ModeScreen", "PuzzleButton"));
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.True(LooksLocked("Drawer5"));
 		Assert.Equal("UpsellScreen", Tap("Drawer5"));
 		Assert.Equal(GameModes.Puzzle, UpsellScreen.mModeToBuy);
@@ -89,7 +89,7 @@ public class MenuTests
 		FinishPack(1, 1);
 		FinishPack(2, 1000);
 		Assert.Equal("PackSelectScreen", Open("ModeScreen", "StoryButton"));
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.False(LooksLocked("Drawer5"));
 		Assert.False(Active("Stamp1"));
 		Assert.True(Active("Stamp2") && Active("Stamp3"));
@@ -109,35 +109,35 @@ public class MenuTests
 	[Fact]
 	public void PackRowsSlideAndTheBottomButtonsWork()
 	{
-		Device.Fresh("ModeScreen");
+		Phone.Fresh("ModeScreen");
 		Assert.Equal("PackSelectScreen", Open("ModeScreen", "StoryButton"));
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.Equal(-1000, X("Drawer4"), 0);
 		Assert.False(Active("StoryRowNext"));
 		Host.Click("StoryRowPrevious");
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.Equal(-1000, X("Drawer1"), 0);
 		Assert.True(Active("StoryRowNext") && !Active("StoryRowPrevious"));
 		Host.Click("PuzzleRowNext");
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.Equal(ScrollManager.PuzzleRightX, X("PuzzleRow"), 0);
 
 		Assert.False(Active("CasualButton") || Active("ExtremeButton"));
 		Host.Click("SpecialModeButton");
 		Assert.True(Active("CasualButton") && Active("ExtremeButton"));
 		Host.Click("StoryRowNext");
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.Equal(-1000, X("Drawer1"), 0);
 		Assert.Equal("MainGameplayScene", Tap("CasualButton"));
 		Assert.Equal(LevelType.Casual, LevelLoader.levelType);
 		Engine.LoadScene("PackSelectScreen");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Host.Click("SpecialModeButton");
 		Assert.Equal("MainGameplayScene", Tap("ExtremeButton"));
 		Assert.Equal(LevelType.Extreme, LevelLoader.levelType);
 
 		Engine.LoadScene("PackSelectScreen");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		string printed = Printed(delegate { Host.Click("DashboardButton"); Host.Click("PageLink"); Host.Click("FeedLink"); });
 		Assert.Contains("social network: dashboard", printed);
 		Assert.Equal(2, printed.Split('\n').Count(l => l.StartsWith("open URL http")));
@@ -146,14 +146,14 @@ public class MenuTests
 	[Fact]
 	public void LevelSelectShowsReachedLevelsWithStarsAndStartsThem()
 	{
-		Device.Fresh("LevelSelectionScene");
+		Phone.Fresh("LevelSelectionScene");
 		LevelLoader.levelType = LevelType.Campaign;
 		LevelLoader.levelPack = 1;
 		UnlockLevels(1, 3);
 		LevelTimeHelper.setTimeForCampaignLevel(1, 0, 1);
 		LevelTimeHelper.setTimeForCampaignLevel(1, 1, 1000);
 		LevelTimeHelper.setTimeForCampaignLevel(1, 2, 40);
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Bottle[] bottles = Bottles();
 		Assert.Equal(new[] { "1", "2", "3", "4" }, bottles.Select(b => b.levelNumberText.text));
 		Assert.Equal(new[] { 3, 1, 2, 0 }, bottles.Select(b => new[] { b.rank1, b.rank2, b.rank3 }.Count(r => r.activeSelf)));
@@ -166,7 +166,7 @@ public class MenuTests
 		UnlockLevels(0, 30);
 		LevelLoader.levelPack = 0;
 		Engine.LoadScene("LevelSelectionScene");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		bottles = Bottles();
 		Assert.Equal(24, bottles.Length);
 		Vector3[] before = bottles.Select(b => b.transform.position).ToArray();
@@ -192,11 +192,11 @@ public class MenuTests
 	[Fact]
 	public void TheGlobeBringsTheLinksOutAndEachOpens()
 	{
-		Device.Fresh("ModeScreen");
-		Device.Wait(0.1f);
+		Phone.Fresh("ModeScreen");
+		Phone.Wait(0.1f);
 		Assert.False(Active("PageLink") || Active("FeedLink") || Active("SiteLink"));
 		Host.Click("GlobeButton");
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.True(Active("PageLink") && Active("FeedLink") && Active("SiteLink"));
 		Assert.Equal(new[] { -800f, -400f, 0f }, new[] { Z("PageLink"), Z("FeedLink"), Z("SiteLink") });
 		string printed = Printed(delegate
@@ -212,7 +212,7 @@ public class MenuTests
 		Assert.Contains("social network: dashboard", printed);
 
 		Host.Click("GlobeButton");
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.False(Active("PageLink") || Active("FeedLink") || Active("SiteLink"));
 		Assert.Equal("ModeScreen", Engine.sceneName);
 	}
@@ -220,15 +220,15 @@ public class MenuTests
 	[Fact]
 	public void BallsBounceAcrossTheModeScreenAndALoadingMessageShows()
 	{
-		Device.Fresh("ModeScreen");
-		Device.Wait(0.5f);
+		Phone.Fresh("ModeScreen");
+		Phone.Wait(0.5f);
 		GameObject ball = Engine.Objects.First(o => o.GetComponent<BounceBall>() != null);
 		float lowest = ball.transform.position.z;
 		int bounces = 0;
 		float lastZ = lowest, lastStep = 0;
 		for (int frame = 0; frame < 600 && Engine.Objects.Contains(ball); frame++)
 		{
-			Device.Wait(1f / 60);
+			Phone.Wait(1f / 60);
 			float z = ball.transform.position.z, step = z - lastZ;
 			if (lastStep < 0 && step > 0) bounces++;
 			lowest = Math.Min(lowest, z);
@@ -242,7 +242,7 @@ public class MenuTests
 		Assert.False(Active("LoadingMessage"));
 		Input.mousePosition = Host.ScreenPoint("StoryButton");
 		Input.mouseButton = true;
-		Device.Wait(1f / 60);
+		Phone.Wait(1f / 60);
 		Assert.True(Active("LoadingMessage"));
 		Assert.Equal("Loading...", Shown("LoadingMessage"));
 	}

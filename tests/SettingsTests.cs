@@ -33,9 +33,9 @@ public class SettingsTests
 	[Fact]
 	public void OptionsSaveKeepsTheSchemeSensitivityAndPopupAndCancelDropsThem()
 	{
-		Device.Fresh("OptionsScreen");
+		Phone.Fresh("OptionsScreen");
 		OptionsScreen.whereDidPlayerComeFrom = "LevelSelection";
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.True(Highlighted("MouseText"));
 		Assert.False(Shown("SensitivityNub"));
 		Assert.Equal("Visible", Text("CatPopupMessage"));
@@ -53,9 +53,9 @@ public class SettingsTests
 		Assert.Equal(0.8125f, PlayerPrefs.GetFloat("ButtonControl"), 0.001f);
 		Assert.Equal(0, PlayerPrefs.GetInt("CatPopup"));
 
-		Device.Relaunch("OptionsScreen");
+		Phone.Relaunch("OptionsScreen");
 		OptionsScreen.whereDidPlayerComeFrom = "Infinite";
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.True(Highlighted("ButtonText"));
 		Assert.Equal(576, Host.ScreenPoint("SensitivityNub").x, 0.5f);
 		Assert.Equal("Hidden", Text("CatPopupMessage"));
@@ -68,8 +68,8 @@ public class SettingsTests
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("TiltControl"));
 		Assert.Equal(0, PlayerPrefs.GetInt("CatPopup"));
 
-		Device.Relaunch("OptionsScreen");
-		Device.Wait(0.1f);
+		Phone.Relaunch("OptionsScreen");
+		Phone.Wait(0.1f);
 		Host.Click("AudioButton");
 		WaitFor("AudioOptionsScreen");
 	}
@@ -77,8 +77,8 @@ public class SettingsTests
 	[Fact]
 	public void AudioOptionsPreviewTheMusicPopTheEffectsSaveAndCancel()
 	{
-		Device.Fresh("AudioOptionsScreen");
-		Device.Wait(0.1f);
+		Phone.Fresh("AudioOptionsScreen");
+		Phone.Wait(0.1f);
 		AudioSource pop = Engine.Find("TestPopSFX").audio;
 		Host.Drag("MusicVolumeNub", -96, 0); // from 0.5 to 0.4 of the width on a bar of 0.34 to 0.66
 		Assert.Equal(0.1875f, GameplayMusicManager.currentMusicVolume, 0.001f);
@@ -95,8 +95,8 @@ public class SettingsTests
 		Assert.Equal(1f, PlayerPrefs.GetFloat("SFXVolume"), 0.001f);
 		Assert.Equal(0, PlayerPrefs.GetInt("CatPopup"));
 
-		Device.Relaunch("AudioOptionsScreen");
-		Device.Wait(0.1f);
+		Phone.Relaunch("AudioOptionsScreen");
+		Phone.Wait(0.1f);
 		Assert.Equal(384, Host.ScreenPoint("MusicVolumeNub").x, 0.5f);
 		Host.Drag("MusicVolumeNub", 300, 0);
 		Assert.Equal(1f, GameplayMusicManager.currentMusicVolume, 0.001f);
@@ -113,20 +113,20 @@ public class SettingsTests
 		LevelType[] modes = { LevelType.Extreme, LevelType.Matching, LevelType.Cluster };
 		for (int i = 0; i < buttons.Length; i++)
 		{
-			Device.Fresh("InfiniteModeScreen");
-			Device.Wait(0.1f);
+			Phone.Fresh("InfiniteModeScreen");
+			Phone.Wait(0.1f);
 			Assert.False(Shown("ExtremeLock"));
 			Host.Click(buttons[i]);
 			WaitFor("MainGameplayScene");
 			Assert.Equal(modes[i], LevelLoader.levelType);
 		}
-		Device.Fresh("InfiniteModeScreen");
-		Device.Wait(0.1f);
+		Phone.Fresh("InfiniteModeScreen");
+		Phone.Wait(0.1f);
 		Host.Click("BackButton");
 		WaitFor("ModeScreen");
 
-		Device.Fresh("InfiniteModeScreen");
-		Device.Wait(0.1f);
+		Phone.Fresh("InfiniteModeScreen");
+		Phone.Wait(0.1f);
 		Host.Click("OptionsButton");
 		WaitFor("OptionsScreen");
 		Assert.Equal("Infinite", OptionsScreen.whereDidPlayerComeFrom);
@@ -137,22 +137,22 @@ public class SettingsTests
 	{
 		foreach (GameModes mode in new[] { GameModes.Story, GameModes.Infinite })
 		{
-			Device.Fresh("UpsellScreen");
+			Phone.Fresh("UpsellScreen");
 			UpsellScreen.mModeToBuy = mode; // as the locked drawer or Infinite button sets it, before the screen starts
-			Device.Wait(0.1f);
+			Phone.Wait(0.1f);
 			Assert.Equal(mode == GameModes.Story, Shown("StoryText"));
 			Assert.Equal(mode == GameModes.Infinite, Shown("InfiniteText"));
 			Assert.False(Shown("PuzzleText"));
 			Assert.False(Shown("PurchaseFailedDisplay"));
 
-			string asked = Output(() => { Host.Click("BuyModeButton"); Device.Wait(0.5f); });
+			string asked = Output(() => { Host.Click("BuyModeButton"); Phone.Wait(0.5f); });
 			Assert.Contains("store: buy " + (mode == GameModes.Story ? InAppBillingManager.getStoryUnlockId() : InAppBillingManager.getInfiniteUnlockId()), asked);
 			Assert.Equal("UpsellScreen", Engine.sceneName);
 			Assert.True(Shown("PurchaseFailedDisplay"));
 			Assert.False(LevelUnlockHelper.AreStoryLevelsUnlocked() || LevelUnlockHelper.AreInfiniteLevelsUnlocked());
 
 			// The next press only hides the failure, even on a buy button.
-			asked = Output(() => { Host.Click("BuyFullGameButton"); Device.Wait(0.5f); });
+			asked = Output(() => { Host.Click("BuyFullGameButton"); Phone.Wait(0.5f); });
 			Assert.DoesNotContain("store:", asked);
 			Assert.False(Shown("PurchaseFailedDisplay"));
 			Assert.Equal("UpsellScreen", Engine.sceneName);
@@ -165,17 +165,17 @@ public class SettingsTests
 	[Fact]
 	public void APaidPurchaseUnlocksTheModeAndMovesOn()
 	{
-		Device.Fresh("UpsellScreen");
+		Phone.Fresh("UpsellScreen");
 		UpsellScreen.mModeToBuy = GameModes.Infinite;
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		InAppBilling.AcceptNextPurchase();
 		Host.Click("BuyModeButton");
 		WaitFor("ModeScreen");
 		Assert.True(LevelUnlockHelper.AreInfiniteLevelsUnlocked());
 
-		Device.Fresh("UpsellScreen");
+		Phone.Fresh("UpsellScreen");
 		UpsellScreen.mModeToBuy = GameModes.Puzzle;
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		InAppBilling.AcceptNextPurchase();
 		Host.Click("BuyModeButton");
 		WaitFor("PackSelectScreen");
@@ -186,8 +186,8 @@ public class SettingsTests
 	[Fact]
 	public void TheWebUpsellOpensBothStoreLinksAndClosesToTheModeScreen()
 	{
-		Device.Fresh("WebUpsellScreen");
-		Device.Wait(0.1f);
+		Phone.Fresh("WebUpsellScreen");
+		Phone.Wait(0.1f);
 		string first = Output(() => Host.Click("IOSButton"));
 		string second = Output(() => Host.Click("AndroidButton"));
 		Assert.StartsWith("open URL http", first);

@@ -11,10 +11,10 @@ public class StoryTests
 	[Fact]
 	public void OpeningComicsScrollFollowADragShowSubtitlesAndLeadToTheFirstLevel()
 	{
-		Device.Fresh("ComicScene");
+		Phone.Fresh("ComicScene");
 		LevelLoader.levelType = LevelType.Campaign;
 		ComicControls.SetComicToPlay(0, false);
-		Device.Wait(1);
+		Phone.Wait(1);
 		// The comic is three screens wide and starts with its left edge on the screen's left edge.
 		Assert.Equal(0, ScreenX("Comic1LeftCorner"), 2);
 		Assert.True(ScreenX("Comic1RightCorner") > 2 * Screen.width);
@@ -27,16 +27,16 @@ public class StoryTests
 
 		// It scrolls by itself again three seconds after the last touch.
 		x = ScreenX("Comic1");
-		Device.Wait(2.9f);
+		Phone.Wait(2.9f);
 		Assert.Equal(x, ScreenX("Comic1"), 2);
 		Assert.Equal("A small cat finds a glowing ball in the garden.", SubTitle());
-		Device.Wait(2);
+		Phone.Wait(2);
 		Assert.True(ScreenX("Comic1") < x - 100);
 		// The second line (at 5 s) has slid in.
 		Assert.Equal("It hums, and more balls roll out of the hedge.", SubTitle());
 
 		// Its end goes on to comic 2, and comic 1 is kept as seen.
-		Device.Wait(18);
+		Phone.Wait(18);
 		Assert.Equal("ComicScene", Engine.sceneName);
 		Assert.True(Engine.Find("Comic2").activeSelf);
 		Assert.False(Engine.Find("Comic1").activeSelf);
@@ -45,10 +45,10 @@ public class StoryTests
 
 		// Skip goes on to comic 3, and from there to the first level.
 		Host.Click("SkipButton");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.True(Engine.Find("Comic3").activeSelf);
 		Host.Click("SkipButton");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal("MainGameplayScene", Engine.sceneName);
 		Assert.Equal(LevelType.Campaign, LevelLoader.levelType);
 		Assert.Equal("1A1A1A0A0A0A0A0", PlayerPrefs.GetString("UnlockedComics"));
@@ -63,12 +63,12 @@ public class StoryTests
 		bool[] finishedPack = { false, false, true, false, true };
 		for (int i = 0; i < slots.Length; i++)
 		{
-			Device.Fresh("ComicScene");
+			Phone.Fresh("ComicScene");
 			ComicControls.SetComicToPlay(slots[i], false);
-			Device.Wait(0.1f);
+			Phone.Wait(0.1f);
 			Assert.True(Engine.Find("Comic" + (slots[i] + 1)).activeSelf);
 			Host.Click("SkipButton");
-			Device.Wait(0.1f);
+			Phone.Wait(0.1f);
 			Assert.Equal(next[i], Engine.sceneName);
 			Assert.Equal(finishedPack[i], CreditsPage.finishedPack);
 			Assert.Equal("1", PlayerPrefs.GetString("UnlockedComics").Split('A')[slots[i]]);
@@ -79,38 +79,38 @@ public class StoryTests
 	[Fact]
 	public void GalleryPlaysSeenComicsAndKeepsUnseenOnesLocked()
 	{
-		Device.Fresh("GalleryScene");
+		Phone.Fresh("GalleryScene");
 		PlayerPrefs.SetString("UnlockedComics", "1A0A1A0A0A0A0A0");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.False(Engine.Find("Lock1").activeSelf);
 		Assert.True(Engine.Find("Lock2").activeSelf);
 		Assert.False(Engine.Find("Lock3").activeSelf);
 		for (int i = 4; i <= 8; i++) Assert.True(Engine.Find("Lock" + i).activeSelf);
 
 		Host.Click("Comic2");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal("GalleryScene", Engine.sceneName);
 
 		// A seen comic plays to its end and returns to the gallery, not to the story.
 		Host.Click("Comic3");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal("ComicScene", Engine.sceneName);
 		Assert.True(Engine.Find("Comic3").activeSelf);
 		Assert.Equal("Inside the station the balls stack into towers.", SubTitle());
-		Device.Wait(22);
+		Phone.Wait(22);
 		Assert.Equal("GalleryScene", Engine.sceneName);
 
 		// Skip returns too; nothing new is marked seen.
 		Host.Click("Comic1");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.True(Engine.Find("Comic1").activeSelf);
 		Host.Click("SkipButton");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal("GalleryScene", Engine.sceneName);
 		Assert.Equal("1A0A1A0A0A0A0A0", PlayerPrefs.GetString("UnlockedComics"));
 
 		Host.Click("BackButton");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal("ModeScreen", Engine.sceneName);
 	}
 
@@ -118,9 +118,9 @@ public class StoryTests
 	[Fact]
 	public void CreditsScrollFollowADragAndLeaveToTheModeScreen()
 	{
-		Device.Fresh("CreditsScreen");
+		Phone.Fresh("CreditsScreen");
 		float y = ScreenY("ScrollPlane");
-		Device.Wait(1);
+		Phone.Wait(1);
 		Assert.Equal(y + 100, ScreenY("ScrollPlane"), 1);
 
 		// A drag moves the credits with the finger (the release frame scrolls on by itself).
@@ -132,29 +132,29 @@ public class StoryTests
 		Assert.Equal(1000 / 60f, Engine.Find("ScrollPlane").transform.position.z, 1);
 
 		Host.Click("SkipButton");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal("ModeScreen", Engine.sceneName);
 
 		// Their end, about 45 s on, returns to the mode screen too.
-		Device.Fresh("CreditsScreen");
-		Device.Wait(45);
+		Phone.Fresh("CreditsScreen");
+		Phone.Wait(45);
 		Assert.Equal("CreditsScreen", Engine.sceneName);
-		Device.Wait(0.5f);
+		Phone.Wait(0.5f);
 		Assert.Equal("ModeScreen", Engine.sceneName);
 
 		// After a finished pack, skip goes to pack select, once.
-		Device.Fresh("CreditsScreen");
+		Phone.Fresh("CreditsScreen");
 		CreditsPage.finishedPack = true;
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Host.Click("SkipButton");
-		Device.Wait(0.1f);
+		Phone.Wait(0.1f);
 		Assert.Equal("PackSelectScreen", Engine.sceneName);
 		Assert.False(CreditsPage.finishedPack);
 
 		// The end after a finished pack goes there too.
-		Device.Fresh("CreditsScreen");
+		Phone.Fresh("CreditsScreen");
 		CreditsPage.finishedPack = true;
-		Device.Wait(46);
+		Phone.Wait(46);
 		Assert.Equal("PackSelectScreen", Engine.sceneName);
 	}
 }

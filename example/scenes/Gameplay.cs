@@ -162,11 +162,11 @@ public static partial class Scenes
 		manager.numSecondsText = Text("Seconds", -2300, 1850);
 		manager.starRatingText = Text("StarRating", 0, 300);
 		manager.yourBestText = Text("YourBest", 0, 100);
-		// Prefabs stand off screen, as assets would; their clones are placed by the scripts.
-		manager.ballPrefab = GpBall("Ball", 0, 50000, null).gameObject;
-		manager.bombExplosionPrefab = Obj("BombExplosion", 0, 50000);
-		manager.chainPopPrefab = Obj("ChainPop", 0, 50000);
-		manager.popAnimPrefab = Obj("PopAnim", 0, 50000);
+		// Prefabs, kept out of the scene as assets are; their clones are placed by the scripts.
+		manager.ballPrefab = Engine.Prefab(GpBall("Ball", 0, 0, null).gameObject);
+		manager.bombExplosionPrefab = Engine.Prefab(Obj("BombExplosion", 0, 0));
+		manager.chainPopPrefab = Engine.Prefab(Obj("ChainPop", 0, 0));
+		manager.popAnimPrefab = Engine.Prefab(Obj("PopAnim", 0, 0));
 		return manager;
 	}
 

@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // A phone just switched on: no objects, a cleared device, and the game's statics as at launch.
-public static class Device
+public static class Phone
 {
 	// The value of each of the game's statics before any test ran.
 	static Dictionary<FieldInfo, object> launch;
