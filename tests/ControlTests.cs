@@ -1,3 +1,4 @@
+using static Phone;
 using System;
 using System.Linq;
 using UnityEngine;
@@ -78,7 +79,6 @@ public class ControlTests
 		Assert.Equal(0, Diff(Gear("Gear4"), 2 * Rotation()), 3);
 	}
 
-	static bool Shown(string name) { GameObject o = Engine.Find(name); return o != null && o.activeSelf; }
 
 	// Holds the pointer down on an object (the first frame is the tap), or lifts it.
 	static void Hold(string name) { Input.mousePosition = Host.ScreenPoint(name); Input.mouseButton = true; Engine.Step(); }

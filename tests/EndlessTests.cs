@@ -1,3 +1,4 @@
+using static Phone;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +11,6 @@ public class EndlessTests
 {
 	static readonly Vector3 Centre = new Vector3(-20, 0, 45);
 
-	static string Text(string name) { return Engine.Find(name).GetComponent<TextMesh>().text ?? ""; }
-	static bool Shown(string name) { GameObject g = Engine.Find(name); return g != null && g.activeSelf; }
 
 	static List<GameObject> Balls()
 	{

@@ -1,3 +1,4 @@
+using static Phone;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -269,8 +270,6 @@ public class GameplayTests
 
 	// Helpers: the screen's texts and objects, the balls, and turning the machine.
 
-	static string Text(string name) { return Engine.Find(name).GetComponent<TextMesh>().text; }
-	static bool Shown(string name) { return Engine.Find(name).activeSelf; }
 	static BallManager Manager() { return Engine.Find("BallManager").GetComponent<BallManager>(); }
 
 	// The left edge of the cat picture's UVs: 0 for the happy face, 0.49 for the angry one.

@@ -1,3 +1,4 @@
+using static Phone;
 using System;
 using System.IO;
 using System.Linq;
@@ -7,7 +8,6 @@ using Xunit;
 // The mode screen, the pack screen and level select, played as a player would.
 public class MenuTests
 {
-	static string Shown(string name) { return Engine.Find(name).GetComponent<TextMesh>().text; }
 	static bool Active(string name) { return Engine.Find(name).activeSelf; }
 	static float X(string name) { return Engine.Find(name).transform.position.x; }
 	static float Z(string name) { return Engine.Find(name).transform.position.z; }
@@ -27,17 +27,6 @@ public class MenuTests
 		return Tap(button);
 	}
 
-	// What the game printed meanwhile (links opened, the social network's dashboard).
-	static string Printed(Action act)
-	{
-		TextWriter console = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try { act(); }
-		finally { Console.SetOut(console); }
-		return printed.ToString();
-	}
-
 	// A drawer's picture: the locked one starts further right on the atlas.
 	static bool LooksLocked(string drawer) { return Engine.Find(drawer).GetComponent<MeshFilter>().mesh.uv[0].x > 0; }
 
@@ -52,10 +41,10 @@ public class MenuTests
 	{
 		Phone.Fresh("ModeScreen");
 		Assert.Equal("PackSelectScreen", Open("ModeScreen", "StoryButton"));
-		Assert.Equal("Story", Shown("TitleBar"));
+		Assert.Equal("Story", Text("TitleBar"));
 		Assert.Equal(LevelType.Campaign, LevelLoader.levelType);
 		Assert.Equal("PackSelectScreen", Open("ModeScreen", "PuzzleButton"));
-		Assert.Equal("Puzzle", Shown("TitleBar"));
+		Assert.Equal("Puzzle", Text("TitleBar"));
 		Assert.Equal(LevelType.Puzzle, LevelLoader.levelType);
 
 		Engine.LoadScene("ModeScreen");
@@ -157,7 +146,7 @@ public class MenuTests
 		Bottle[] bottles = Bottles();
 		Assert.Equal(new[] { "1", "2", "3", "4" }, bottles.Select(b => b.levelNumberText.text));
 		Assert.Equal(new[] { 3, 1, 2, 0 }, bottles.Select(b => new[] { b.rank1, b.rank2, b.rank3 }.Count(r => r.activeSelf)));
-		Assert.Equal("6/72 Stars", Shown("StarsText"));
+		Assert.Equal("6/72 Stars", Text("StarsText"));
 		Assert.Equal("MainGameplayScene", Tap("Bottle(Clone)"));
 		Assert.Equal(1, LevelLoader.levelPack);
 		Assert.Equal(0, LevelLoader.levelNumber);
@@ -244,6 +233,6 @@ public class MenuTests
 		Input.mouseButton = true;
 		Phone.Wait(1f / 60);
 		Assert.True(Active("LoadingMessage"));
-		Assert.Equal("Loading...", Shown("LoadingMessage"));
+		Assert.Equal("Loading...", Text("LoadingMessage"));
 	}
 }

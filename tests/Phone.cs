@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -40,5 +41,19 @@ public static class Phone
 	{
 		Engine.Run(seconds);
 		Assert.Empty(Engine.errors);
+	}
+
+	public static bool Shown(string name) { GameObject o = Engine.Find(name); return o != null && o.activeSelf; }
+	public static string Text(string name) { return Engine.Find(name).GetComponent<TextMesh>().text ?? ""; }
+
+	// What the game and the plug-in stand-ins print while the action runs.
+	public static string Printed(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return printed.ToString();
 	}
 }

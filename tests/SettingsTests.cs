@@ -1,3 +1,4 @@
+using static Phone;
 using System;
 using System.IO;
 using System.Linq;
@@ -14,19 +15,6 @@ public class SettingsTests
 		Assert.Empty(Engine.errors);
 	}
 
-	// What the game and the plug-in stand-ins print while the action runs.
-	static string Output(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
-
-	static bool Shown(string name) { return Engine.Find(name).activeSelf; }
-	static string Text(string name) { return Engine.Find(name).GetComponent<TextMesh>().text; }
 	// The selected scheme's label takes the first (yellow) colour, the others the second (white).
 	static bool Highlighted(string name) { return Engine.Find(name).renderer.material.color.b == 0; }
 
@@ -145,14 +133,14 @@ public class SettingsTests
 			Assert.False(Shown("PuzzleText"));
 			Assert.False(Shown("PurchaseFailedDisplay"));
 
-			string asked = Output(() => { Host.Click("BuyModeButton"); Phone.Wait(0.5f); });
+			string asked = Printed(() => { Host.Click("BuyModeButton"); Phone.Wait(0.5f); });
 			Assert.Contains("store: buy " + (mode == GameModes.Story ? InAppBillingManager.getStoryUnlockId() : InAppBillingManager.getInfiniteUnlockId()), asked);
 			Assert.Equal("UpsellScreen", Engine.sceneName);
 			Assert.True(Shown("PurchaseFailedDisplay"));
 			Assert.False(LevelUnlockHelper.AreStoryLevelsUnlocked() || LevelUnlockHelper.AreInfiniteLevelsUnlocked());
 
 			// The next press only hides the failure, even on a buy button.
-			asked = Output(() => { Host.Click("BuyFullGameButton"); Phone.Wait(0.5f); });
+			asked = Printed(() => { Host.Click("BuyFullGameButton"); Phone.Wait(0.5f); });
 			Assert.DoesNotContain("store:", asked);
 			Assert.False(Shown("PurchaseFailedDisplay"));
 			Assert.Equal("UpsellScreen", Engine.sceneName);
@@ -188,8 +176,8 @@ public class SettingsTests
 	{
 		Phone.Fresh("WebUpsellScreen");
 		Phone.Wait(0.1f);
-		string first = Output(() => Host.Click("IOSButton"));
-		string second = Output(() => Host.Click("AndroidButton"));
+		string first = Printed(() => Host.Click("IOSButton"));
+		string second = Printed(() => Host.Click("AndroidButton"));
 		Assert.StartsWith("open URL http", first);
 		Assert.StartsWith("open URL http", second);
 		Assert.NotEqual(first, second);
