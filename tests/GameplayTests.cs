@@ -28,6 +28,15 @@ public class GameplayTests
 		Assert.Equal(GameplaySceneState.Splash, BallManager.currentState);
 		Assert.Single(Engine.Objects, o => o.name == "GameplayMusicManager");
 		Assert.Single(Engine.Objects, o => o.name == "OrientationFix");
+
+		// Kept across scenes, it holds the screen to the landscape side the phone is turned to, and keeps it when flat.
+		Host.Execute("load ModeScreen");
+		foreach (DeviceOrientation side in new[] { DeviceOrientation.LandscapeLeft, DeviceOrientation.LandscapeRight, DeviceOrientation.Unknown })
+		{
+			Input.deviceOrientation = side;
+			Phone.Wait(0.1f);
+			Assert.Equal(side == DeviceOrientation.LandscapeLeft ? ScreenOrientation.LandscapeLeft : ScreenOrientation.LandscapeRight, Screen.orientation);
+		}
 	}
 
 	[Fact]
