@@ -66,6 +66,8 @@ public class GameplayTests
 		PlayerPrefs.SetFloat("levelTime0-0", 5f);
 		Load(LevelType.Campaign, 0, 0, 1);
 		Assert.Equal("Story 1-1", Text("ScoreText"));
+		// The machine is the level file's: its centre, two reds and two blues.
+		Assert.Equal(new[] { BallType.Red, BallType.Red, BallType.Blue, BallType.Blue, BallType.Black }, Machine().Select(b => b.GetColour()).OrderBy(c => c));
 		Assert.True(Shown("Tutorial1"));
 		Assert.False(Shown("EmbarkButton"));
 		Host.Click("Tutorial1");
@@ -162,6 +164,7 @@ public class GameplayTests
 		// Two reds by the centre, and one red to play.
 		Load(LevelType.Puzzle, 0, 14, 1);
 		Assert.Equal("Puzzle 1-15", Text("ScoreText"));
+		Assert.Equal(new[] { BallType.Red, BallType.Red, BallType.Black }, Machine().Select(b => b.GetColour()).OrderBy(c => c));
 		Embark();
 		Ball ball = Incoming();
 		Assert.Equal(BallType.Red, ball.GetColour());
