@@ -38,8 +38,7 @@ public class ControlTests
 		Assert.Equal(GameplaySceneState.Gameplay, BallManager.currentState);
 	}
 
-	static BallManager Manager { get { return Engine.Find("BallManager").GetComponent<BallManager>(); } }
-	static float Rotation() { return Manager.GetMainGroupRotation(); }
+	static float Rotation() { return Manager().GetMainGroupRotation(); }
 
 	// The signed difference of two angles in radians, in (-π, π].
 	static float Diff(float a, float b)
@@ -269,7 +268,6 @@ public class ControlTests
 		Assert.Equal(music, Source(Song()).volume);
 	}
 
-	static Ball[] Balls() { return Engine.Objects.Where(o => o.activeSelf && o.name == "Ball(Clone)").Select(o => o.GetComponent<Ball>()).ToArray(); }
 
 	// Embarks, waits for the ball to fly in, then, with a mouse stroke around the screen centre, turns the machine so the
 	// balls of the given colour (None: the incoming ball's own) face it, or with away, the other way.
@@ -283,7 +281,7 @@ public class ControlTests
 			incoming = Balls().FirstOrDefault(b => b.transform.position.magnitude > 1500);
 		}
 		Assert.NotNull(incoming);
-		Vector2 c = Manager.mMainGroupPos;
+		Vector2 c = Manager().mMainGroupPos;
 		if (colour == BallType.None) colour = incoming.GetColour();
 		Ball[] group = Balls().Where(b => b != incoming && b.AreColoursEqual(colour)).ToArray();
 		Assert.NotEmpty(group);

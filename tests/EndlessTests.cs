@@ -12,12 +12,7 @@ public class EndlessTests
 	static readonly Vector3 Centre = new Vector3(-20, 0, 45);
 
 
-	static List<GameObject> Balls()
-	{
-		return Engine.Objects.Where(g => g.name == "Ball(Clone)" && g.activeSelf).ToList();
-	}
-
-	static float Dist(GameObject ball)
+	static float Dist(Ball ball)
 	{
 		Vector3 p = ball.transform.position;
 		return (float)Math.Sqrt((p.x - Centre.x) * (p.x - Centre.x) + (p.z - Centre.z) * (p.z - Centre.z));
@@ -62,11 +57,11 @@ public class EndlessTests
 
 		// A new ball enters at the screen's left or right edge (2800 units out); note when each one comes.
 		List<float> arrivals = new List<float>();
-		HashSet<GameObject> atEdge = new HashSet<GameObject>();
+		HashSet<Ball> atEdge = new HashSet<Ball>();
 		int bestScoreSeen = 0;
 		float played = PlayToEnd(120, delegate
 		{
-			HashSet<GameObject> now = new HashSet<GameObject>(Balls().Where(b => Mathf.Abs(b.transform.position.x) == 2800));
+			HashSet<Ball> now = new HashSet<Ball>(Balls().Where(b => Mathf.Abs(b.transform.position.x) == 2800));
 			if (now.Any(b => !atEdge.Contains(b))) arrivals.Add(Time.timeSinceLevelLoad);
 			atEdge = now;
 			if (Shown("ScoreText") && Text("ScoreText").StartsWith("Score: "))
@@ -106,21 +101,21 @@ public class EndlessTests
 		Start("ClusterButton");
 
 		// A group in flight (two or more balls side by side, well off the machine) turns as it comes in.
-		Dictionary<GameObject, GameObject> partner = new Dictionary<GameObject, GameObject>();
-		Dictionary<GameObject, float> angle = new Dictionary<GameObject, float>();
-		Dictionary<GameObject, float> firstDist = new Dictionary<GameObject, float>();
+		Dictionary<Ball, Ball> partner = new Dictionary<Ball, Ball>();
+		Dictionary<Ball, float> angle = new Dictionary<Ball, float>();
+		Dictionary<Ball, float> firstDist = new Dictionary<Ball, float>();
 		int turningAndComingIn = 0;
 		float played = PlayToEnd(120, delegate
 		{
 			if (turningAndComingIn > 0) return;
-			List<GameObject> flying = Balls().Where(b => Dist(b) > 1700).ToList();
-			foreach (GameObject a in flying)
+			List<Ball> flying = Balls().Where(b => Dist(b) > 1700).ToList();
+			foreach (Ball a in flying)
 			{
-				GameObject b = flying.Where(x => x != a).OrderBy(x => (x.transform.position - a.transform.position).magnitude).FirstOrDefault();
+				Ball b = flying.Where(x => x != a).OrderBy(x => (x.transform.position - a.transform.position).magnitude).FirstOrDefault();
 				if (b == null || (b.transform.position - a.transform.position).magnitude > 260) continue;
 				Vector3 d = b.transform.position - a.transform.position;
 				float ang = Mathf.Atan2(d.z, d.x);
-				GameObject was;
+				Ball was;
 				if (partner.TryGetValue(a, out was) && was == b)
 				{
 					if (Mathf.Abs(ang - angle[a]) > 0.001f && Dist(a) < firstDist[a] - 200) turningAndComingIn++;
@@ -181,14 +176,14 @@ public class EndlessTests
 
 		// The machine: the balls that stand still (it is never turned) within its reach. Rebuilt, it is suddenly a small
 		// machine of a preset's size (7, 11 or 19 balls) where a frame or two before a big one reached far out.
-		Dictionary<GameObject, Vector3> last = new Dictionary<GameObject, Vector3>();
-		List<List<GameObject>> recent = new List<List<GameObject>>();
+		Dictionary<Ball, Vector3> last = new Dictionary<Ball, Vector3>();
+		List<List<Ball>> recent = new List<List<Ball>>();
 		float rebuiltAt = -1;
 		for (int frame = 0; frame < 200 * 60 && rebuiltAt < 0; frame++)
 		{
 			Engine.Step();
-			List<GameObject> balls = Balls();
-			List<GameObject> still = balls.Where(b => last.ContainsKey(b) && last[b].Equals(b.transform.position) && Dist(b) < 1550).ToList();
+			List<Ball> balls = Balls();
+			List<Ball> still = balls.Where(b => last.ContainsKey(b) && last[b].Equals(b.transform.position) && Dist(b) < 1550).ToList();
 			if (new[] { 7, 11, 19 }.Contains(still.Count) && still.Max(b => Dist(b)) < 700
 				&& recent.Any(m => m.Count > 20 && m.Max(b => Dist(b)) > 1000))
 				rebuiltAt = Time.timeSinceLevelLoad;

@@ -282,7 +282,6 @@ public class GameplayTests
 
 	// Helpers: the screen's texts and objects, the balls, and turning the machine.
 
-	static BallManager Manager() { return Engine.Find("BallManager").GetComponent<BallManager>(); }
 
 	// The left edge of the cat picture's UVs: 0 for the happy face, 0.49 for the angry one.
 	static float CatFace() { return ((UVModifier)Engine.Find("CatImage").GetComponent("UVModifier")).lowerLeftUVX; }
@@ -346,11 +345,6 @@ public class GameplayTests
 		Vector2 c = Manager().mMainGroupPos;
 		Vector3 p = b.transform.position;
 		return new Vector2(p.x - c.x, p.z - c.y).magnitude;
-	}
-
-	static IEnumerable<Ball> Balls()
-	{
-		return Engine.Objects.Where(o => o.activeSelf && o.name == "Ball(Clone)").Select(o => o.GetComponent<Ball>());
 	}
 
 	// The balls of the machine, and the one flying in from far out (waiting for it to appear).

@@ -8,7 +8,6 @@ using Xunit;
 // The mode screen, the pack screen and level select, played as a player would.
 public class MenuTests
 {
-	static bool Active(string name) { return Engine.Find(name).activeSelf; }
 	static float X(string name) { return Engine.Find(name).transform.position.x; }
 	static float Z(string name) { return Engine.Find(name).transform.position.z; }
 
@@ -49,13 +48,13 @@ public class MenuTests
 
 		Engine.LoadScene("ModeScreen");
 		Phone.Wait(0.1f);
-		Assert.True(Active("InfiniteLock"));
+		Assert.True(Shown("InfiniteLock"));
 		Assert.Equal("UpsellScreen", Tap("InfiniteButton"));
 		Assert.Equal(GameModes.Infinite, UpsellScreen.mModeToBuy);
 		LevelUnlockHelper.UnlockInfiniteLevels();
 		Engine.LoadScene("ModeScreen");
 		Phone.Wait(0.1f);
-		Assert.False(Active("InfiniteLock"));
+		Assert.False(Shown("InfiniteLock"));
 		Assert.Equal("InfiniteModeScreen", Tap("InfiniteButton"));
 
 		Assert.Equal("OptionsScreen", Open("ModeScreen", "OptionsButton"));
@@ -80,8 +79,8 @@ public class MenuTests
 		Assert.Equal("PackSelectScreen", Open("ModeScreen", "StoryButton"));
 		Phone.Wait(1);
 		Assert.False(LooksLocked("Drawer5"));
-		Assert.False(Active("Stamp1"));
-		Assert.True(Active("Stamp2") && Active("Stamp3"));
+		Assert.False(Shown("Stamp1"));
+		Assert.True(Shown("Stamp2") && Shown("Stamp3"));
 		CompletionStamps stamps = Engine.Find("CompletionStamps").GetComponent<CompletionStamps>();
 		Assert.Equal(stamps.FullyComplete.color, Engine.Find("Stamp2").renderer.material.color);
 		Assert.Equal(stamps.Complete.color, Engine.Find("Stamp3").renderer.material.color);
@@ -102,18 +101,18 @@ public class MenuTests
 		Assert.Equal("PackSelectScreen", Open("ModeScreen", "StoryButton"));
 		Phone.Wait(1);
 		Assert.Equal(-1000, X("Drawer4"), 0);
-		Assert.False(Active("StoryRowNext"));
+		Assert.False(Shown("StoryRowNext"));
 		Host.Click("StoryRowPrevious");
 		Phone.Wait(1);
 		Assert.Equal(-1000, X("Drawer1"), 0);
-		Assert.True(Active("StoryRowNext") && !Active("StoryRowPrevious"));
+		Assert.True(Shown("StoryRowNext") && !Shown("StoryRowPrevious"));
 		Host.Click("PuzzleRowNext");
 		Phone.Wait(1);
 		Assert.Equal(ScrollManager.PuzzleRightX, X("PuzzleRow"), 0);
 
-		Assert.False(Active("CasualButton") || Active("ExtremeButton"));
+		Assert.False(Shown("CasualButton") || Shown("ExtremeButton"));
 		Host.Click("SpecialModeButton");
-		Assert.True(Active("CasualButton") && Active("ExtremeButton"));
+		Assert.True(Shown("CasualButton") && Shown("ExtremeButton"));
 		Host.Click("StoryRowNext");
 		Phone.Wait(1);
 		Assert.Equal(-1000, X("Drawer1"), 0);
@@ -183,10 +182,10 @@ public class MenuTests
 	{
 		Phone.Fresh("ModeScreen");
 		Phone.Wait(0.1f);
-		Assert.False(Active("PageLink") || Active("FeedLink") || Active("SiteLink"));
+		Assert.False(Shown("PageLink") || Shown("FeedLink") || Shown("SiteLink"));
 		Host.Click("GlobeButton");
 		Phone.Wait(1);
-		Assert.True(Active("PageLink") && Active("FeedLink") && Active("SiteLink"));
+		Assert.True(Shown("PageLink") && Shown("FeedLink") && Shown("SiteLink"));
 		Assert.Equal(new[] { -800f, -400f, 0f }, new[] { Z("PageLink"), Z("FeedLink"), Z("SiteLink") });
 		string printed = Printed(delegate
 		{
@@ -202,7 +201,7 @@ public class MenuTests
 
 		Host.Click("GlobeButton");
 		Phone.Wait(1);
-		Assert.False(Active("PageLink") || Active("FeedLink") || Active("SiteLink"));
+		Assert.False(Shown("PageLink") || Shown("FeedLink") || Shown("SiteLink"));
 		Assert.Equal("ModeScreen", Engine.sceneName);
 	}
 
@@ -228,11 +227,11 @@ public class MenuTests
 		Assert.Equal(4, bounces);
 		Assert.True(lowest < -1300);
 
-		Assert.False(Active("LoadingMessage"));
+		Assert.False(Shown("LoadingMessage"));
 		Input.mousePosition = Host.ScreenPoint("StoryButton");
 		Input.mouseButton = true;
 		Phone.Wait(1f / 60);
-		Assert.True(Active("LoadingMessage"));
+		Assert.True(Shown("LoadingMessage"));
 		Assert.Equal("Loading...", Text("LoadingMessage"));
 	}
 }

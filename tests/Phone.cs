@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -45,6 +46,13 @@ public static class Phone
 
 	public static bool Shown(string name) { GameObject o = Engine.Find(name); return o != null && o.activeSelf; }
 	public static string Text(string name) { return Engine.Find(name).GetComponent<TextMesh>().text ?? ""; }
+	public static BallManager Manager() { return Engine.Find("BallManager").GetComponent<BallManager>(); }
+
+	// The balls in play: the pool's clones that are out.
+	public static List<Ball> Balls()
+	{
+		return Engine.Objects.Where(o => o.activeSelf && o.name == "Ball(Clone)").Select(o => o.GetComponent<Ball>()).ToList();
+	}
 
 	// What the game and the plug-in stand-ins print while the action runs.
 	public static string Printed(Action action)

@@ -1,3 +1,4 @@
+using static Phone;
 using UnityEngine;
 using Xunit;
 
@@ -5,7 +6,6 @@ public class StoryTests
 {
 	static float ScreenX(string name) { return Host.ScreenPoint(name).x; }
 	static float ScreenY(string name) { return Host.ScreenPoint(name).y; }
-	static string SubTitle() { return Engine.Find("SubTitle").GetComponent<TextMesh>().text; }
 
 	// Job 22: the opening comics, as a new player's Play button starts them (AutoPlayer: slot 0, not from the gallery).
 	[Fact]
@@ -18,7 +18,7 @@ public class StoryTests
 		// The comic is three screens wide and starts with its left edge on the screen's left edge.
 		Assert.Equal(0, ScreenX("Comic1LeftCorner"), 2);
 		Assert.True(ScreenX("Comic1RightCorner") > 2 * Screen.width);
-		Assert.Equal("A small cat finds a glowing ball in the garden.", SubTitle());
+		Assert.Equal("A small cat finds a glowing ball in the garden.", Text("SubTitle"));
 
 		// Before its delay it stays; a drag moves it with the finger.
 		float x = ScreenX("Comic1");
@@ -29,18 +29,18 @@ public class StoryTests
 		x = ScreenX("Comic1");
 		Phone.Wait(2.9f);
 		Assert.Equal(x, ScreenX("Comic1"), 2);
-		Assert.Equal("A small cat finds a glowing ball in the garden.", SubTitle());
+		Assert.Equal("A small cat finds a glowing ball in the garden.", Text("SubTitle"));
 		Phone.Wait(2);
 		Assert.True(ScreenX("Comic1") < x - 100);
 		// The second line (at 5 s) has slid in.
-		Assert.Equal("It hums, and more balls roll out of the hedge.", SubTitle());
+		Assert.Equal("It hums, and more balls roll out of the hedge.", Text("SubTitle"));
 
 		// Its end goes on to comic 2, and comic 1 is kept as seen.
 		Phone.Wait(18);
 		Assert.Equal("ComicScene", Engine.sceneName);
 		Assert.True(Engine.Find("Comic2").activeSelf);
 		Assert.False(Engine.Find("Comic1").activeSelf);
-		Assert.Equal("The balls follow the cat to the old train yard.", SubTitle());
+		Assert.Equal("The balls follow the cat to the old train yard.", Text("SubTitle"));
 		Assert.Equal("1A0A0A0A0A0A0A0", PlayerPrefs.GetString("UnlockedComics"));
 
 		// Skip goes on to comic 3, and from there to the first level.
@@ -96,7 +96,7 @@ public class StoryTests
 		Phone.Wait(0.1f);
 		Assert.Equal("ComicScene", Engine.sceneName);
 		Assert.True(Engine.Find("Comic3").activeSelf);
-		Assert.Equal("Inside the station the balls stack into towers.", SubTitle());
+		Assert.Equal("Inside the station the balls stack into towers.", Text("SubTitle"));
 		Phone.Wait(22);
 		Assert.Equal("GalleryScene", Engine.sceneName);
 
