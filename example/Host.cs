@@ -1,4 +1,4 @@
-// The host's commands: click, drag, tilt, wait, load, show and prefs, acting on the engine stand-in as the device would.
+// The host's commands: click, hold, drag, tilt, wait, load, show and prefs, acting on the engine stand-in as the device would.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -20,6 +20,7 @@ public static class Host
 		switch (words[0])
 		{
 			case "click": Click(Arg(words, 1)); break;
+			case "hold": Hold(Arg(words, 1), Number(words, 2)); break;
 			case "drag": Drag(Arg(words, 1), Number(words, 2), Number(words, 3)); break;
 			case "tilt": Input.acceleration = new Vector3(0, Number(words, 1), 0); Engine.Step(); break;
 			case "wait": Engine.Run(Number(words, 1)); break;
@@ -34,6 +35,14 @@ public static class Host
 	public static void Click(string name)
 	{
 		Press(ScreenPoint(name));
+		Release();
+	}
+
+	// Presses on the object's screen point, keeps it pressed while the frames of the given seconds run, then releases for a frame.
+	public static void Hold(string name, float seconds)
+	{
+		Press(ScreenPoint(name));
+		Engine.Run(seconds);
 		Release();
 	}
 
