@@ -76,14 +76,15 @@ public static class Host
 		return camera.WorldToScreenPoint(target.transform.position);
 	}
 
-	static void Press(Vector3 point)
+	// Puts the pointer down on a screen point for a frame, or lifts it for a frame.
+	public static void Press(Vector3 point)
 	{
 		Input.mousePosition = point;
 		Input.mouseButton = true;
 		Engine.Step();
 	}
 
-	static void Release()
+	public static void Release()
 	{
 		Input.mouseButton = false;
 		Engine.Step();

@@ -78,11 +78,6 @@ public class ControlTests
 		Assert.Equal(0, Diff(Gear("Gear4"), 2 * Rotation()), 3);
 	}
 
-
-	// Holds the pointer down on an object (the first frame is the tap), or lifts it.
-	static void Hold(string name) { Input.mousePosition = Host.ScreenPoint(name); Input.mouseButton = true; Engine.Step(); }
-	static void Lift() { Input.mouseButton = false; Engine.Step(); }
-
 	[Fact]
 	public void MouseStrokeAroundTheCentreTurnsTheMachineAndTheGears()
 	{
@@ -110,18 +105,18 @@ public class ControlTests
 
 		// 0.1 × sensitivity 0.5 plus 0.01 a frame, growing by 0.01 every quarter second held, up to the machine's
 		// limit of 10 rad/s.
-		Hold("LeftTurnButton");
+		Host.Press(Host.ScreenPoint("LeftTurnButton"));
 		Assert.Equal(0.06f, Turned(1 / 60f), 3);
 		Turned(1.2f);
 		Assert.Equal(0.1f, Turned(1 / 60f), 3);
 		Turned(4);
 		Assert.Equal(10 / 60f, Turned(1 / 60f), 3);
-		Lift();
+		Host.Release();
 		AssertGearsFollow();
 
-		Hold("RightTurnButton");
+		Host.Press(Host.ScreenPoint("RightTurnButton"));
 		Assert.Equal(-0.06f, Turned(1 / 60f), 3);
-		Lift();
+		Host.Release();
 		AssertGearsFollow();
 
 		// The pause menu hides the buttons; leaving it brings them back.
@@ -150,7 +145,7 @@ public class ControlTests
 		AssertGearsFollow();
 
 		// A stroke up turns the other way; held still for a moment before letting go, the machine stays put.
-		Hold("SliderBar");
+		Host.Press(Host.ScreenPoint("SliderBar"));
 		Vector3 start = Input.mousePosition;
 		float stroke = 0;
 		for (int i = 1; i <= 30; i++)
@@ -159,7 +154,7 @@ public class ControlTests
 			stroke += Turned(1 / 60f);
 		}
 		Assert.Equal(0, Turned(0.25f), 3);
-		Lift();
+		Host.Release();
 		Assert.Equal(-1.25f, stroke, 2);
 		Assert.Equal(0, Turned(1), 3);
 	}
@@ -295,7 +290,7 @@ public class ControlTests
 			Input.mousePosition = new Vector3(480 + 200 * Mathf.Cos(turn * i / steps), 320 + 200 * Mathf.Sin(turn * i / steps), 0);
 			Engine.Step();
 		}
-		Lift();
+		Host.Release();
 	}
 
 	// Runs frames until one of the named sources plays.
