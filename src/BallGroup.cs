@@ -868,6 +868,8 @@ public class BallGroup
 
         //Convert the values to be used in world space
         Vector2 worldSpaceDiffMeans = new Vector2(diffMeans.x * GRID_CELL_WIDTH, diffMeans.y * GRID_CELL_HEIGHT);
+        //Turn it by the group's rotation, as MoveBalls does
+        worldSpaceDiffMeans = new Vector2(worldSpaceDiffMeans.x * Mathf.Cos(mRotation) - worldSpaceDiffMeans.y * Mathf.Sin(mRotation), worldSpaceDiffMeans.x * Mathf.Sin(mRotation) + worldSpaceDiffMeans.y * Mathf.Cos(mRotation));
 
         //Get the position of the group
         Vector2 currentPos = GetPosition();
@@ -1124,9 +1126,9 @@ public class BallGroup
                             RemoveBall(x, y);
                         }
                     }
-
-                    return true;
                 }
+
+                return true;
             }
         }
         else
@@ -1421,12 +1423,12 @@ public class BallGroup
 
         // This is the contact point before group2 turns. The difference from the point read after
         // SetRotation is used to translate group2 back.
-        Vector2 meetingPoint1 = collObj.object1.transform.position;
+        Vector2 meetingPoint1 = new Vector2(collObj.object1.transform.position.x, collObj.object1.transform.position.z);
         group2.SetRotation(closestRot);
 
         //Some offsetting issues can arise from rotation, so we need to recompensate for that
         //based on the meeting point of the secondary group to the main group
-        Vector2 meetingPoint2 = (Vector2)collObj.object1.transform.position;
+        Vector2 meetingPoint2 = new Vector2(collObj.object1.transform.position.x, collObj.object1.transform.position.z);
         Vector2 shift = meetingPoint1 - meetingPoint2;
         group2.SetPosition(group2.GetPosition() + shift);
     }

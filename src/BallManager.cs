@@ -709,8 +709,8 @@ public class BallManager : MonoBehaviour {
 								mBallGroups[i].AddVelocity(impact, true);
 								mBallGroups[j].AddVelocity(impact, false);
 							} else if(mBallGroups[i].GetVelocity().x < mBallGroups[j].GetVelocity().x) {
-								mBallGroups[i].AddVelocity(impact, true);
-								mBallGroups[j].AddVelocity(impact, false);
+								mBallGroups[i].AddVelocity(impact, false);
+								mBallGroups[j].AddVelocity(impact, true);
 							} else {
 								mBallGroups[i].AddVelocity(impact, false);
 								mBallGroups[j].AddVelocity(impact, false);

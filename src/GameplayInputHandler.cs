@@ -70,7 +70,7 @@ public class GameplayInputHandler : MonoBehaviour {
 		isTutorialUp = false;
 		// Seeds the press state so a touch still held from the previous scene does not count as a
 		// fresh tap.
-		wasMouseDownLastFrame = Input.GetMouseButtonDown (0) || Input.touchCount > 0;
+		wasMouseDownLastFrame = Input.GetMouseButton (0) || Input.touchCount > 0;
 		poppedUp = false;
 		displayTutorial();
 		// The control mode is read after displayTutorial, which does not depend on it.
@@ -331,11 +331,11 @@ public class GameplayInputHandler : MonoBehaviour {
 						
 						// Atan2 jumps by about 2π when the pointer crosses the negative x axis;
 						// this folds the jump back to a small step.
-						if(rotationAmount > 6.0f)
+						if(rotationAmount > Mathf.PI)
 						{
 							rotationAmount = rotationAmount - 6.28f;
 						}
-						if(rotationAmount < -6.0f)
+						if(rotationAmount < -Mathf.PI)
 						{
 							rotationAmount = rotationAmount + 6.28f;
 						}

@@ -178,7 +178,7 @@ public class HexHelpers {
 		List<Vector2> opened = new List<Vector2>();
 		List<Vector2> closed = new List<Vector2>(); // Closed will contain our result
 		
-		closed.Add(point);
+		closed.Add(new Vector2(x, y));
 		opened.AddRange(GetSameColouredSuccessors(balls, point, colourToLookFor, closed));
 		closed.AddRange(GetSameColouredSuccessors(balls, point, colourToLookFor, closed));
 		

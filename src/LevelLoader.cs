@@ -63,7 +63,7 @@ public class LevelLoader : MonoBehaviour
 	
 	/// <summary>
 	/// Fills a 5x5 area with the centre (2,2) forced Black. The condition drops the corner cells
-	/// (0,0), (0,4), (4,3) and (4,4) to round the shape into a hex.
+	/// (0,0), (4,0), (4,1), (0,4), (4,3) and (4,4) to round the shape into a hex of 19 cells.
 	/// </summary>
 	void GenerateLevel()
 	{
@@ -240,7 +240,7 @@ public class LevelLoader : MonoBehaviour
 		randomisationList.Add(BallType.Bomb);
 		randomisationList.Add(BallType.ChainReaction);
 		
-		return randomisationList[(int)(UnityEngine.Random.value * randomisationList.Count)];	
+		return randomisationList[Mathf.Min((int)(UnityEngine.Random.value * randomisationList.Count), randomisationList.Count - 1)];	
 	}
 	
 	public static BallType GetRandomMatchingBall()
@@ -253,7 +253,7 @@ public class LevelLoader : MonoBehaviour
 		randomisationList.Add(BallType.Red);
 		randomisationList.Add(BallType.Purple);
 		
-		return randomisationList[(int)(UnityEngine.Random.value * randomisationList.Count)];
+		return randomisationList[Mathf.Min((int)(UnityEngine.Random.value * randomisationList.Count), randomisationList.Count - 1)];
 	}
 	
 	public static BallType GetRandomBallColour()
@@ -270,7 +270,7 @@ public class LevelLoader : MonoBehaviour
 		randomisationList.Add(BallType.DoublePurple);
 		randomisationList.Add(BallType.DoubleYellow);
 		
-		return randomisationList[(int)(UnityEngine.Random.value * randomisationList.Count)];
+		return randomisationList[Mathf.Min((int)(UnityEngine.Random.value * randomisationList.Count), randomisationList.Count - 1)];
 	}
 	
 	/// <summary>
@@ -321,7 +321,7 @@ public class LevelLoader : MonoBehaviour
 			
 		}
 		
-		return randomisationList[(int)(UnityEngine.Random.value * randomisationList.Count)];
+		return randomisationList[Mathf.Min((int)(UnityEngine.Random.value * randomisationList.Count), randomisationList.Count - 1)];
 	}
 	
 	public static BallType GetRandomBallType()
@@ -348,7 +348,7 @@ public class LevelLoader : MonoBehaviour
 		}
 		randomisationList.Add(BallType.ChainReaction);
 		
-		return randomisationList[(int)(UnityEngine.Random.value * randomisationList.Count)];
+		return randomisationList[Mathf.Min((int)(UnityEngine.Random.value * randomisationList.Count), randomisationList.Count - 1)];
 	}
 	
 	

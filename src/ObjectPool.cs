@@ -81,9 +81,9 @@ public class ObjectPool : ScriptableObject {
 	private void DisableBall(Ball ball)
 	{
 		ball.ball.SetActiveRecursively(false);
-		// The ball stays hidden from the hierarchy and is not saved while it waits in the pool.
-		// ActivateBall clears this flag.
-		ball.ball.hideFlags = HideFlags.HideAndDontSave;
+		// The ball stays hidden from the hierarchy while it waits in the pool, and a scene load
+		// still destroys it. ActivateBall clears this flag.
+		ball.ball.hideFlags = HideFlags.HideInHierarchy;
 		
 		ball.hideOffscreenIndicator();		
 		ball.resetScale();

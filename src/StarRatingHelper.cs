@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 // This exists to help manage the star ratings for each level
 public class StarRatingHelper {
@@ -52,10 +53,9 @@ public class StarRatingHelper {
 		string getLevelNumbers = lines[levelNum];
 		string[] split = getLevelNumbers.Split(new char[] {','}); 
 		
-		// float.Parse follows the current culture, so a device whose decimal separator is not '.'
-		// can read these numbers differently.
-		ratingsForLevel.threeStarTime = float.Parse(split[0]);
-		ratingsForLevel.twoStarTime = float.Parse(split[1]);
+		// The file is written with '.' decimals, whatever the device's culture.
+		ratingsForLevel.threeStarTime = float.Parse(split[0], CultureInfo.InvariantCulture);
+		ratingsForLevel.twoStarTime = float.Parse(split[1], CultureInfo.InvariantCulture);
 		
 		return ratingsForLevel;
 	}

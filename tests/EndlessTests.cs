@@ -162,6 +162,55 @@ public class EndlessTests
 		Assert.Equal("Best Time: " + PlayerPrefs.GetFloat("RandomModeTime"), Text("StarRating"));
 	}
 
+	// A Matching pop clears every ball of the colour joined to the one hit, and leaves that one.
+	[Fact]
+	public void AMatchingPopClearsEveryJoinedBallOfTheColourButTheOneHit()
+	{
+		Phone.Fresh("InfiniteModeScreen");
+		Phone.Wait(0.5f);
+		Start("MatchingButton");
+		BallGroup group = new BallGroup(1, 1, Manager());
+		for (int x = 0; x < 4; x++) group.AddBall(Manager().GetNewBall(BallType.Red), x, 0);
+		group.SetPosition(new Vector2(0, 0));
+		Ball hit = group.GetBalls()[0, 0];
+		Assert.True(group.Pop(hit, BallType.Red));
+		Assert.Equal(new[] { hit }, group.GetBalls().Cast<Ball>().Where(b => b != null));
+	}
+
+	// A turned group's balls stay put when it is recentred, and when it is turned to line up with a group it hits the
+	// ball that touched joins that group at the point of contact.
+	[Fact]
+	public void ATurnedGroupsBallsStayPutWhenItIsRecentredOrLinedUpWithTheGroupItHits()
+	{
+		Phone.Fresh("InfiniteModeScreen");
+		Phone.Wait(0.5f);
+		Start("ClusterButton");
+		BallGroup row = new BallGroup(1, 1, Manager());
+		for (int x = 0; x < 3; x++) row.AddBall(Manager().GetNewBall(BallType.Red), x, 0);
+		row.SetRotation(1);
+		List<Ball> balls = row.GetBalls().Cast<Ball>().Where(b => b != null).ToList();
+		List<Vector3> was = balls.Select(b => b.transform.position).ToList();
+		row.CalculateCenter();
+		row.SetRotation(1);
+		for (int i = 0; i < 3; i++) Assert.True((balls[i].transform.position - was[i]).magnitude < 0.1f, "moved " + i);
+
+		BallGroup lone = new BallGroup(1, 1, Manager());
+		lone.AddBall(Manager().GetNewBall(BallType.Blue), 0, 0);
+		lone.SetPosition(new Vector2(0, 0));
+		BallGroup pair = new BallGroup(1, 1, Manager());
+		pair.AddBall(Manager().GetNewBall(BallType.Green), 0, 0);
+		pair.AddBall(Manager().GetNewBall(BallType.Green), 1, 0);
+		pair.SetRotation(0.5f);
+		// Its second ball touches the lone ball from the left, at (-210, 0).
+		pair.SetPosition(new Vector2(-210 - 240 * Mathf.Cos(0.5f), -240 * Mathf.Sin(0.5f)));
+		CollisionData touch = lone.CheckCollision(pair);
+		Assert.True(touch.didCollisionOccur);
+		lone.Attach(pair, touch);
+		Vector3 joined = lone.GetBalls().Cast<Ball>().Where(b => b != null && b.GetColour() == BallType.Green)
+			.Select(b => b.transform.position).OrderBy(p => new Vector2(p.x + 210, p.z).magnitude).First();
+		Assert.Equal(new Vector3(-240, joined.y, 0), joined);
+	}
+
 	// Job 12: Casual (the pack screen's special modes).
 	[Fact]
 	public void CasualRebuildsAnOverrunMachineFromAPresetAndPlayGoesOn()
