@@ -240,7 +240,7 @@ public class LevelLoader : MonoBehaviour
 		randomisationList.Add(BallType.Bomb);
 		randomisationList.Add(BallType.ChainReaction);
 		
-		return randomisationList[Mathf.Min((int)(UnityEngine.Random.value * randomisationList.Count), randomisationList.Count - 1)];	
+		return randomisationList[UnityEngine.Random.Range(0, randomisationList.Count)];	
 	}
 	
 	public static BallType GetRandomMatchingBall()
@@ -253,7 +253,7 @@ public class LevelLoader : MonoBehaviour
 		randomisationList.Add(BallType.Red);
 		randomisationList.Add(BallType.Purple);
 		
-		return randomisationList[Mathf.Min((int)(UnityEngine.Random.value * randomisationList.Count), randomisationList.Count - 1)];
+		return randomisationList[UnityEngine.Random.Range(0, randomisationList.Count)];
 	}
 	
 	public static BallType GetRandomBallColour()
@@ -270,7 +270,7 @@ public class LevelLoader : MonoBehaviour
 		randomisationList.Add(BallType.DoublePurple);
 		randomisationList.Add(BallType.DoubleYellow);
 		
-		return randomisationList[Mathf.Min((int)(UnityEngine.Random.value * randomisationList.Count), randomisationList.Count - 1)];
+		return randomisationList[UnityEngine.Random.Range(0, randomisationList.Count)];
 	}
 	
 	/// <summary>
@@ -321,7 +321,7 @@ public class LevelLoader : MonoBehaviour
 			
 		}
 		
-		return randomisationList[Mathf.Min((int)(UnityEngine.Random.value * randomisationList.Count), randomisationList.Count - 1)];
+		return randomisationList[UnityEngine.Random.Range(0, randomisationList.Count)];
 	}
 	
 	public static BallType GetRandomBallType()
@@ -348,7 +348,7 @@ public class LevelLoader : MonoBehaviour
 		}
 		randomisationList.Add(BallType.ChainReaction);
 		
-		return randomisationList[Mathf.Min((int)(UnityEngine.Random.value * randomisationList.Count), randomisationList.Count - 1)];
+		return randomisationList[UnityEngine.Random.Range(0, randomisationList.Count)];
 	}
 	
 	
