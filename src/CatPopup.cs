@@ -49,7 +49,7 @@ public class CatPopup : MonoBehaviour {
 	
 	public void displayPopup(string exclamation, string multiplier) {
 		gameObject.SetActiveRecursively(true);
-		// Setting this to 0 is the same as HideFlags.None and undoes the HideAndDontSave set in
+		// Setting this to 0 is the same as HideFlags.None and undoes the HideInHierarchy set in
 		// hidePopup.
 		gameObject.hideFlags = 0;
 		
@@ -71,7 +71,7 @@ public class CatPopup : MonoBehaviour {
 	
 	public void hidePopup() {
 		gameObject.SetActiveRecursively(false);
-		gameObject.hideFlags = HideFlags.HideAndDontSave;
+		gameObject.hideFlags = HideFlags.HideInHierarchy;
 		
 		// Rewinding before stopping leaves the animation at its first frame, so the next
 		// displayPopup starts from the beginning.

@@ -446,7 +446,7 @@ public class ComicControls : MonoBehaviour {
         while (line != null) {
             string[] currentLine = line.Split('|');
 
-            timings.Add((float)Convert.ToDouble(currentLine[0]));
+            timings.Add((float)Convert.ToDouble(currentLine[0], System.Globalization.CultureInfo.InvariantCulture));
             narration.Add(currentLine[1]);
 
             line = reader.ReadLine();

@@ -63,7 +63,7 @@ public class CompletionStamps : MonoBehaviour {
 		}
 		// Both branches may call this, but the stored flags make the animation play at most once
 		// per pack.
-		if(LevelLoader.levelNumber == 23)
+		if(LevelLoader.levelNumber == 23 && LevelUnlockHelper.IsLevelUnlocked(LevelLoader.levelType, LevelLoader.levelPack, 24))
 			StartAnimateStamping(LevelLoader.levelPack);			
 
 		if(LevelLoader.levelType == LevelType.Campaign)

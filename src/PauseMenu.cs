@@ -48,7 +48,7 @@ public class PauseMenu : MonoBehaviour {
 	
 	public void hidePauseButton() {
 		pauseButton.SetActiveRecursively(false);
-		pauseButton.hideFlags = HideFlags.HideAndDontSave;
+		pauseButton.hideFlags = HideFlags.HideInHierarchy;
 	}
 	
 	public void showPauseButton() {
@@ -84,10 +84,10 @@ public class PauseMenu : MonoBehaviour {
 		// show them again.
 		if(GameplayInputHandler.playerControlSetting == GameControlSettings.Button) {
 			LeftTurnButton.SetActiveRecursively(false);
-			LeftTurnButton.hideFlags = HideFlags.HideAndDontSave;
+			LeftTurnButton.hideFlags = HideFlags.HideInHierarchy;
 		
 			RightTurnButton.SetActiveRecursively(false);
-			RightTurnButton.hideFlags = HideFlags.HideAndDontSave;
+			RightTurnButton.hideFlags = HideFlags.HideInHierarchy;
 		}
 		restartButton.SetActiveRecursively(true);
 		restartButton.hideFlags = HideFlags.None;
@@ -116,16 +116,16 @@ public class PauseMenu : MonoBehaviour {
 		mIsMenuVisible = false;
 		
 		restartButton.SetActiveRecursively(false);
-		restartButton.hideFlags = HideFlags.HideAndDontSave;
+		restartButton.hideFlags = HideFlags.HideInHierarchy;
 		
 		nextLevelButton.SetActiveRecursively(false);
-		nextLevelButton.hideFlags = HideFlags.HideAndDontSave;
+		nextLevelButton.hideFlags = HideFlags.HideInHierarchy;
 		
 		levelSelectButton.SetActiveRecursively(false);
-		levelSelectButton.hideFlags = HideFlags.HideAndDontSave;
+		levelSelectButton.hideFlags = HideFlags.HideInHierarchy;
 		
 		backgroundImage.SetActiveRecursively(false);
-		backgroundImage.hideFlags = HideFlags.HideAndDontSave;
+		backgroundImage.hideFlags = HideFlags.HideInHierarchy;
 		
 		(pauseButton.GetComponent("UVModifier") as UVModifier).upperRightUVX = 0.4360056f;
 		(pauseButton.GetComponent("UVModifier") as UVModifier).upperRightUVY = 0.3778715f;

@@ -45,20 +45,20 @@ public class SocialButtons : MonoBehaviour {
 	}
 	
 	void HideSocialButtons(){
-		TwitterButton.hideFlags = HideFlags.HideAndDontSave;
+		TwitterButton.hideFlags = HideFlags.HideInHierarchy;
 		TwitterButton.SetActiveRecursively(false);
 				
-		FacebookButton.hideFlags = HideFlags.HideAndDontSave;
+		FacebookButton.hideFlags = HideFlags.HideInHierarchy;
 		FacebookButton.SetActiveRecursively(false);
 				
-		CrankyCatLogo.hideFlags = HideFlags.HideAndDontSave;
+		CrankyCatLogo.hideFlags = HideFlags.HideInHierarchy;
 		CrankyCatLogo.SetActiveRecursively(false);
 		
 		isSocialButtonsVisible = false;
 	}
 	
 	void HideButtonWhenItReachesGlobe(GameObject button){
-		button.hideFlags = HideFlags.HideAndDontSave;
+		button.hideFlags = HideFlags.HideInHierarchy;
 		button.SetActiveRecursively(false);
 	}
 	

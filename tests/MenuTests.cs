@@ -76,8 +76,11 @@ public class MenuTests
 		LevelUnlockHelper.UnlockStoryModeLevels();
 		FinishPack(1, 1);
 		FinishPack(2, 1000);
+		// Back from the last level of pack 6, left unfinished: its stamp is not used up.
+		LevelLoader.levelNumber = 23;
 		Assert.Equal("PackSelectScreen", Open("ModeScreen", "StoryButton"));
 		Phone.Wait(1);
+		Assert.Equal("0A0A0A0A0A0", PlayerPrefs.GetString("StampStory"));
 		Assert.False(LooksLocked("Drawer5"));
 		Assert.False(Shown("Stamp1"));
 		Assert.True(Shown("Stamp2") && Shown("Stamp3"));
@@ -183,6 +186,8 @@ public class MenuTests
 		Phone.Fresh("ModeScreen");
 		Phone.Wait(0.1f);
 		Assert.False(Shown("PageLink") || Shown("FeedLink") || Shown("SiteLink"));
+		// Hidden, they stay scene objects that a scene load unloads.
+		Assert.Equal(HideFlags.HideInHierarchy, Engine.Find("PageLink").hideFlags);
 		Host.Click("GlobeButton");
 		Phone.Wait(1);
 		Assert.True(Shown("PageLink") && Shown("FeedLink") && Shown("SiteLink"));

@@ -1,4 +1,5 @@
 using static Phone;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -73,6 +74,22 @@ public class StoryTests
 			Assert.Equal(finishedPack[i], CreditsPage.finishedPack);
 			Assert.Equal("1", PlayerPrefs.GetString("UnlockedComics").Split('A')[slots[i]]);
 		}
+	}
+
+	// Job 22: subtitle times are read with a dot on a phone set to a comma culture too.
+	[Fact]
+	public void SubtitleTimesReadTheSameOnACommaCulturePhone()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Phone.Fresh("ComicScene");
+			ComicControls.SetComicToPlay(3, false);
+			Phone.Wait(6);
+			Assert.Equal("Some of them are heavy and will not pop.", Text("SubTitle"));
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	// Job 23: seen comics are open and play, returning to the gallery; unseen ones stay locked; back.
