@@ -58,7 +58,7 @@ public class Bottle : MonoBehaviour {
 	isFlying = false;
 	// Treats a press already held when the scene starts as "down last frame", so the touch that
 	// opened this screen cannot select a bottle.
-	wasMouseDownLastFrame = Input.GetMouseButtonDown(0) || Input.touchCount > 0;
+	wasMouseDownLastFrame = Input.GetMouseButton(0) || Input.touchCount > 0;
 	}
 	
 	public void SetAsLastBottle() {

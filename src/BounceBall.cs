@@ -46,7 +46,7 @@ public class BounceBall : MonoBehaviour {
 		possibleColours.Add(BallType.Purple);
 		possibleColours.Add(BallType.Yellow);
 		
-		return possibleColours[(int)(Random.value*possibleColours.Count)];
+		return possibleColours[Random.Range(0, possibleColours.Count)];
 	}
 		
 	/// <summary>

@@ -41,9 +41,8 @@ public class CatPopup : MonoBehaviour {
 	}
 	
 	public string getRandomExclamation() {
-		// Random.value can be exactly 1.0, which gives index == Count and would throw. An empty
-		// list always throws here.
-		int index = Mathf.FloorToInt(Random.value * goodExclamations.Count);
+		// An empty list always throws here.
+		int index = Random.Range(0, goodExclamations.Count);
 		return goodExclamations[index];
 	}
 	

@@ -47,8 +47,7 @@ public class FirstBallSpinner : MonoBehaviour {
 		
 		for(int i =0;i<5;i++)
 		{
-			// Random.value may return 1.0, which would index one past the end of the list.
-			balls[i].SetColour(allColours[(int)(Random.value * allColours.Count)]);
+			balls[i].SetColour(allColours[Random.Range(0, allColours.Count)]);
 		}
 	}
  

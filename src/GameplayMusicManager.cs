@@ -48,7 +48,7 @@ public class GameplayMusicManager  : MonoBehaviour {
 		// during Embark starts just one song.
 		if(isMusicPlaying == false)
 		{
-			musicToPlay = (int)(Random.value * GameMusic.Length);
+			musicToPlay = Random.Range(0, GameMusic.Length);
  
 			for(int i =0; i<GameMusic.Length;i++)
 				GameMusic[i].Stop();

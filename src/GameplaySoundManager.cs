@@ -40,25 +40,23 @@ public class GameplaySoundManager : MonoBehaviour
 	
 	public void playHitSound()
 	{
-		// Random.value can return exactly 1.0, which would make the index equal Count and throw
-		// out of range. The same risk applies to every random pick below.
 		float tIndex = Random.value;
-		hitSounds[(int)(tIndex*hitSounds.Count)].Play();
+		hitSounds[Mathf.Min((int)(tIndex*hitSounds.Count), hitSounds.Count - 1)].Play();
 	}
 	public void playChainSound()
 	{
 		float tIndex = Random.value;
-		chainSounds[(int)(tIndex*chainSounds.Count)].Play();
+		chainSounds[Mathf.Min((int)(tIndex*chainSounds.Count), chainSounds.Count - 1)].Play();
 	}
 	public void playPopSound()
 	{
 		float tIndex = Random.value;
-		popSounds[(int)(tIndex*popSounds.Count)].Play();
+		popSounds[Mathf.Min((int)(tIndex*popSounds.Count), popSounds.Count - 1)].Play();
 	}
 	public void playBombSound()
 	{
 		float tIndex = Random.value;
-		bombSounds[(int)(tIndex*bombSounds.Count)].Play();
+		bombSounds[Mathf.Min((int)(tIndex*bombSounds.Count), bombSounds.Count - 1)].Play();
 	}
 	public void playSuperPopSound()
 	{

@@ -37,7 +37,7 @@ public class InfiniteModeSelectionScreen : MonoBehaviour {
 	private void PlayRandomDrawerSound()
 	{
 		// DrawerSounds must not be empty.
-		DrawerSounds[(int)(Random.value*DrawerSounds.Length)].Play();
+		DrawerSounds[Random.Range(0, DrawerSounds.Length)].Play();
 	}
 	
 	// Update is called once per frame

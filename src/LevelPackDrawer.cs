@@ -54,7 +54,7 @@ public class LevelPackDrawer : MonoBehaviour {
 		setUpUVsBasedOnLockedStatus();
 		// Input already held when the scene loads counts as down, so a press carried over from the
 		// last scene does not open a drawer.
-		wasMouseDownLastFrame = Input.GetMouseButtonDown(0) || Input.touchCount > 0;
+		wasMouseDownLastFrame = Input.GetMouseButton(0) || Input.touchCount > 0;
 	}
 	
 	/// <summary>
@@ -62,7 +62,7 @@ public class LevelPackDrawer : MonoBehaviour {
 	/// </summary>
 	private void PlayRandomDrawerSound(){
 		// DrawerSounds needs at least one entry.
-		DrawerSounds[(int) (Random.value*DrawerSounds.Length)].Play();
+		DrawerSounds[Random.Range(0, DrawerSounds.Length)].Play();
 	}
 	
 	/// <summary>

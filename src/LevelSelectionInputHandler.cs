@@ -17,7 +17,7 @@ public class LevelSelectionInputHandler : MonoBehaviour {
 	void Start () {
 		// Treats a press held over from the previous screen as old, so it cannot hit a button
 		// here.
-		wasMouseDownLastFrame = Input.GetMouseButtonDown(0) || Input.touchCount > 0;
+		wasMouseDownLastFrame = Input.GetMouseButton(0) || Input.touchCount > 0;
 		if (LevelLoader.levelType == LevelType.Campaign) {
 		// 72 is 24 levels times three stars, matching the 24 bottles LayoutBottles shows.
 		starsText.text = LevelTimeHelper.getNumberOfStarsForPack(LevelLoader.levelPack)+ "/72 Stars";

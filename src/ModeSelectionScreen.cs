@@ -41,13 +41,9 @@ public class ModeSelectionScreen : MonoBehaviour
 		}		
 	}
 	
-	/// <summary>
-	/// Random.value is in [0,1], and the rare 1.0 would index one past the end; with 3 sounds, 0.5
-	/// * 3 = 1.5 picks index 1.
-	/// </summary>
 	private void PlayRandomDrawerSound(){
 		// An empty DrawerSounds array makes this index out of range.
-		DrawerSounds[(int)( Random.value * DrawerSounds.Length)].Play();
+		DrawerSounds[Random.Range(0, DrawerSounds.Length)].Play();
 	}
 
 	public Camera activeCamera;

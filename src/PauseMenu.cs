@@ -33,7 +33,7 @@ public class PauseMenu : MonoBehaviour {
 		hideAll();
 		// If the button is already held when the scene starts, that press is treated as old, so
 		// the tap that loaded the scene cannot press the pause button.
-		mWasMouseDownLastFrame = (Input.GetMouseButtonDown(0) || Input.touchCount > 0);
+		mWasMouseDownLastFrame = (Input.GetMouseButton(0) || Input.touchCount > 0);
 		mIsMenuVisible = false;
 	}
 	
@@ -127,10 +127,10 @@ public class PauseMenu : MonoBehaviour {
 		backgroundImage.SetActiveRecursively(false);
 		backgroundImage.hideFlags = HideFlags.HideInHierarchy;
 		
-		(pauseButton.GetComponent("UVModifier") as UVModifier).upperRightUVX = 0.4360056f;
-		(pauseButton.GetComponent("UVModifier") as UVModifier).upperRightUVY = 0.3778715f;
-		(pauseButton.GetComponent("UVModifier") as UVModifier).lowerLeftUVX = 0.6221285f;
-		(pauseButton.GetComponent("UVModifier") as UVModifier).lowerLeftUVY = 0.5700891f;
+		(pauseButton.GetComponent("UVModifier") as UVModifier).lowerLeftUVX = 0.4360056f;
+		(pauseButton.GetComponent("UVModifier") as UVModifier).lowerLeftUVY = 0.3778715f;
+		(pauseButton.GetComponent("UVModifier") as UVModifier).upperRightUVX = 0.6221285f;
+		(pauseButton.GetComponent("UVModifier") as UVModifier).upperRightUVY = 0.5700891f;
 		(pauseButton.GetComponent("UVModifier") as UVModifier).setUVs();
 	}
 	

@@ -91,10 +91,8 @@ public class PlayerSettings
 	///////////SETTERS
 	public static void SetButtonControlSensitivity(float sensitivity) {
 			string key = "ButtonControl";
-		// When the key is missing, the default is stored instead of the argument. A value sticks
-		// only after a getter or an earlier setter has created the key.
 		if(!PlayerPrefs.HasKey(key)) {
-			PlayerPrefs.SetFloat(key, 0.5f);
+			PlayerPrefs.SetFloat(key, sensitivity);
 		}
 		else {
 		PlayerPrefs.SetFloat(key, sensitivity);
@@ -104,7 +102,7 @@ public class PlayerSettings
 	public static void SetSliderControlSensitivity(float sensitivity) {
 		string key = "SliderControl";
 		if(!PlayerPrefs.HasKey(key)) {
-			PlayerPrefs.SetFloat(key, 0.5f);
+			PlayerPrefs.SetFloat(key, sensitivity);
 		}
 		else {
 		PlayerPrefs.SetFloat(key, sensitivity);
@@ -114,7 +112,7 @@ public class PlayerSettings
 	public static void SetTiltControlSensitivity(float sensitivity) {
 			string key = "TiltControl";
 		if(!PlayerPrefs.HasKey(key)) {
-			PlayerPrefs.SetFloat(key, 0.5f);
+			PlayerPrefs.SetFloat(key, sensitivity);
 		}
 		else {
 		PlayerPrefs.SetFloat(key, sensitivity);
@@ -124,7 +122,7 @@ public class PlayerSettings
 	public static void SetScrollControlSensitivity(float sensitivity) {
 			string key = "ScrollControl";
 		if(!PlayerPrefs.HasKey(key)) {
-			PlayerPrefs.SetFloat(key, 0.5f);
+			PlayerPrefs.SetFloat(key, sensitivity);
 		}
 		else {
 		PlayerPrefs.SetFloat(key, sensitivity);
@@ -134,7 +132,7 @@ public class PlayerSettings
 	public static void SetPlayerControlSettings(GameControlSettings control) {
 		string key = "Control";
 		if(!PlayerPrefs.HasKey(key)) {
-			PlayerPrefs.SetInt(key, (int)GameControlSettings.Mouse);
+			PlayerPrefs.SetInt(key, (int)control);
 		}
 		else {
 			PlayerPrefs.SetInt(key, (int)control);
@@ -144,7 +142,7 @@ public class PlayerSettings
 	public static void SetGameMusicVolume(float volume) {
 		string key = "MusicVolume";
 		if(!PlayerPrefs.HasKey(key)) {
-			PlayerPrefs.SetFloat(key, 0.5f);
+			PlayerPrefs.SetFloat(key, volume);
 		}
 		else {
 			PlayerPrefs.SetFloat(key, volume);	
@@ -154,7 +152,7 @@ public class PlayerSettings
 	public static void SetGameSFXVolume(float volume) {
 		string key = "SFXVolume";
 		if(!PlayerPrefs.HasKey(key)) {
-			PlayerPrefs.SetFloat(key, 0.5f);
+			PlayerPrefs.SetFloat(key, volume);
 		}
 		else {
 			PlayerPrefs.SetFloat(key, volume);	
@@ -164,7 +162,7 @@ public class PlayerSettings
 	public static void SetTiltCalibration(float cali ) {
 		string key = "TiltCalibration";
 		if(!PlayerPrefs.HasKey(key)) {
-			PlayerPrefs.SetFloat(key, 0.0f);
+			PlayerPrefs.SetFloat(key, cali);
 		}
 		else {
 			PlayerPrefs.SetFloat(key, cali);	
@@ -174,7 +172,6 @@ public class PlayerSettings
 	public static void SetCatPopup(bool willPopUp) {
 		string key = "CatPopup";
 		if(!PlayerPrefs.HasKey(key)) {
-			// Unlike the other setters, this always ends by storing the argument.
 			PlayerPrefs.SetInt(key, 1);	
 		}
 		if (willPopUp) {

@@ -111,7 +111,7 @@ public class ScrollManager : MonoBehaviour {
 
 		// Seeds the edge state so a touch still held from the previous scene is not taken as a new
 		// press on the first frame.
-		wasMouseDownLastFrame = Input.GetMouseButtonDown(0) || Input.touchCount > 0;
+		wasMouseDownLastFrame = Input.GetMouseButton(0) || Input.touchCount > 0;
 
 		// The static flag may keep its value from an earlier visit to this scene, so it is reset
 		// before the buttons are hidden.

@@ -16,8 +16,8 @@ public class SocialButtons : MonoBehaviour {
 	
 	MouseData mouseData;
 	/// <summary>
-	/// Both flags are static, so they are shared by every SocialButtons and keep their values into
-	/// later scenes.
+	/// Both flags are static, so they are shared by every SocialButtons. Start resets them for each
+	/// new scene.
 	/// </summary>
 	public static bool isSocialButtonsVisible;
 	public static bool areButtonsClickable;
@@ -42,6 +42,7 @@ public class SocialButtons : MonoBehaviour {
 		mouseData = MouseHelper.GetMouseInput();
 		isMouseDownLastFrame = mouseData.mouseDown;
 		HideSocialButtons();
+		areButtonsClickable = false;
 	}
 	
 	void HideSocialButtons(){
