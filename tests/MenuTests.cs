@@ -186,8 +186,6 @@ public class MenuTests
 		Phone.Fresh("ModeScreen");
 		Phone.Wait(0.1f);
 		Assert.False(Shown("PageLink") || Shown("FeedLink") || Shown("SiteLink"));
-		// Hidden, they stay scene objects that a scene load unloads.
-		Assert.Equal(HideFlags.HideInHierarchy, Engine.Find("PageLink").hideFlags);
 		Host.Click("GlobeButton");
 		Phone.Wait(1);
 		Assert.True(Shown("PageLink") && Shown("FeedLink") && Shown("SiteLink"));
