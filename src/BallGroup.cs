@@ -869,7 +869,9 @@ public class BallGroup
         //Convert the values to be used in world space
         Vector2 worldSpaceDiffMeans = new Vector2(diffMeans.x * GRID_CELL_WIDTH, diffMeans.y * GRID_CELL_HEIGHT);
         //Turn it by the group's rotation, as MoveBalls does
-        worldSpaceDiffMeans = new Vector2(worldSpaceDiffMeans.x * Mathf.Cos(mRotation) - worldSpaceDiffMeans.y * Mathf.Sin(mRotation), worldSpaceDiffMeans.x * Mathf.Sin(mRotation) + worldSpaceDiffMeans.y * Mathf.Cos(mRotation));
+        float s = Mathf.Sin(mRotation);
+        float c = Mathf.Cos(mRotation);
+        worldSpaceDiffMeans = new Vector2(worldSpaceDiffMeans.x * c - worldSpaceDiffMeans.y * s, worldSpaceDiffMeans.x * s + worldSpaceDiffMeans.y * c);
 
         //Get the position of the group
         Vector2 currentPos = GetPosition();

@@ -42,6 +42,16 @@ public class EndlessTests
 
 	static KeyValuePair<string, int> Sent(string board, int value) { return new KeyValuePair<string, int>(board, value); }
 
+	// A free group of balls of one colour side by side, and the balls a group holds.
+	static BallGroup Row(BallType colour, int count)
+	{
+		BallGroup group = new BallGroup(1, 1, Manager());
+		for (int x = 0; x < count; x++) group.AddBall(Manager().GetNewBall(colour), x, 0);
+		return group;
+	}
+
+	static IEnumerable<Ball> BallsOf(BallGroup group) { return group.GetBalls().Cast<Ball>().Where(b => b != null); }
+
 	// Job 9: Extreme.
 	[Fact]
 	public void ExtremeBallsComeFasterAndScoreTheEndKeepsShowsAndSendsTheRecordsAndMinuteAchievements()
@@ -169,12 +179,11 @@ public class EndlessTests
 		Phone.Fresh("InfiniteModeScreen");
 		Phone.Wait(0.5f);
 		Start("MatchingButton");
-		BallGroup group = new BallGroup(1, 1, Manager());
-		for (int x = 0; x < 4; x++) group.AddBall(Manager().GetNewBall(BallType.Red), x, 0);
+		BallGroup group = Row(BallType.Red, 4);
 		group.SetPosition(new Vector2(0, 0));
 		Ball hit = group.GetBalls()[0, 0];
 		Assert.True(group.Pop(hit, BallType.Red));
-		Assert.Equal(new[] { hit }, group.GetBalls().Cast<Ball>().Where(b => b != null));
+		Assert.Equal(new[] { hit }, BallsOf(group));
 	}
 
 	// A turned group's balls stay put when it is recentred, and when it is turned to line up with a group it hits the
@@ -185,29 +194,25 @@ public class EndlessTests
 		Phone.Fresh("InfiniteModeScreen");
 		Phone.Wait(0.5f);
 		Start("ClusterButton");
-		BallGroup row = new BallGroup(1, 1, Manager());
-		for (int x = 0; x < 3; x++) row.AddBall(Manager().GetNewBall(BallType.Red), x, 0);
+		BallGroup row = Row(BallType.Red, 3);
 		row.SetRotation(1);
-		List<Ball> balls = row.GetBalls().Cast<Ball>().Where(b => b != null).ToList();
+		List<Ball> balls = BallsOf(row).ToList();
 		List<Vector3> was = balls.Select(b => b.transform.position).ToList();
 		row.CalculateCenter();
 		row.SetRotation(1);
 		for (int i = 0; i < 3; i++) Assert.True((balls[i].transform.position - was[i]).magnitude < 0.1f, "moved " + i);
 
-		BallGroup lone = new BallGroup(1, 1, Manager());
-		lone.AddBall(Manager().GetNewBall(BallType.Blue), 0, 0);
+		BallGroup lone = Row(BallType.Blue, 1);
 		lone.SetPosition(new Vector2(0, 0));
-		BallGroup pair = new BallGroup(1, 1, Manager());
-		pair.AddBall(Manager().GetNewBall(BallType.Green), 0, 0);
-		pair.AddBall(Manager().GetNewBall(BallType.Green), 1, 0);
+		BallGroup pair = Row(BallType.Green, 2);
 		pair.SetRotation(0.5f);
 		// Its second ball touches the lone ball from the left, at (-210, 0).
 		pair.SetPosition(new Vector2(-210 - 240 * Mathf.Cos(0.5f), -240 * Mathf.Sin(0.5f)));
 		CollisionData touch = lone.CheckCollision(pair);
 		Assert.True(touch.didCollisionOccur);
 		lone.Attach(pair, touch);
-		Vector3 joined = lone.GetBalls().Cast<Ball>().Where(b => b != null && b.GetColour() == BallType.Green)
-			.Select(b => b.transform.position).OrderBy(p => new Vector2(p.x + 210, p.z).magnitude).First();
+		Vector3 joined = BallsOf(lone).Where(b => b.GetColour() == BallType.Green).Select(b => b.transform.position)
+			.OrderBy(p => new Vector2(p.x + 210, p.z).magnitude).First();
 		Assert.Equal(new Vector3(-240, joined.y, 0), joined);
 	}
 
